@@ -1,0 +1,12 @@
+//TweakMode34.cs
+//The two types of features (basic and complex)
+using UnityEngine;
+
+/// <summary>
+/// Basic is zero, the default; append modes to keep saved numbers.
+/// </summary>
+[System.Serializable]
+public enum TweakMode34{
+	Basic,
+	Complex,
+}
