@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using vp_FPSExample;
-using CurvedWorld;
-using VacuumShaders.CurvedWorld.Example;
 using UnityEngine.UI;
 
 public class CameraController_Menu : MonoBehaviour {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Spawns a decorative car every 5 seconds while the game has not started, on JungleLevel only.
+/// Spawns a decorative car every 5 seconds while the game has not started, on Forest_Track only.
 /// </summary>
 public class Car : MonoBehaviour
 {
@@ -35,7 +35,7 @@ public class Car : MonoBehaviour
 
     void Update()
     {
-        if (levelSelectionCS.level != LevelSelection.levelName.JungleLevel)
+        if (levelSelectionCS.level != LevelSelection.levelName.Forest_Track)
             return;
 
         if (IhGameScripts.IsGameStarted())

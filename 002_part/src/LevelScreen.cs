@@ -32,7 +32,7 @@ public class LevelScreen : MonoBehaviour
     /// </summary>
     public static int[] currentBundleVersion = { 3, 3, 3 };
     public static string[] levelNames = { "City", "Forest", "Highway" };
-    string assetServerName = "https://assets.example/game/version/";
+    public string assetServerName = "https://assets.example/game/version/";
 
     void Awake()
     {
@@ -274,7 +274,7 @@ public class LevelScreen : MonoBehaviour
                 while (!load.isDone)
                 {
                     exSprite[3].text = "Loading...";
-                    LoadingScreenManagerCS.loadingBarMaterial.SetFloat("_Path", 0.5f + load.progress);
+                    LoadingScreenManagerCS.loadingBarMaterial.SetFloat("_Path", 0.5f + load.progress * 0.5f);
                     yield return null;
                 }
             }

@@ -8,7 +8,8 @@ public class LevelSelection : MonoBehaviour
 		Cartoon_Track,
 		Forest_Track,
 		HighWay_Track,
-	Main}
+	Main,
+	Bonus}
 	;
 	public levelName	level;
 

@@ -186,9 +186,9 @@ public class Menu_Manager : MonoBehaviour
         if (MainCamera.GetComponent<Animator>().enabled||LevelScreen.level_LoadingEnable)
             return;
 
-        // Runs the top action and pops it; at depth 1 or mid-camera move the top runs without
-        // popping, so the exit prompt stays.
-        if (backButtonList.Count > 1 && !CameraController_Menu.CameraLerpEnable)
+        // Runs the top action and pops it; at depth 1 the top runs without popping, so the exit
+        // prompt stays.
+        if (backButtonList.Count > 1)
         {
             BackButton b = backButtonList[backButtonList.Count - 1];
             b();

@@ -68,7 +68,7 @@ public class ObstacleScriptCS : MonoBehaviour {
 			carisMoving = true;
 			// Aims 500 units short of the player's x at the moment it starts, over 15 s.
 			iTween.MoveTo (gameObject, iTween.Hash ("position", new Vector3 (PlayerPos.transform.position.x - 500f, transform.position.y, transform.position.z), "time", 15.0f, "oncomplete", "reachedCarToPlayer", "oncompletetarget", gameObject));
-		} else if (Vector3.Distance (this.transform.position, PlayerPos.transform.position) > 2000f && carisMoving) {
+		} else if (Vector3.Distance (this.transform.position, PlayerPos.transform.position) > 2000f && carisMoving && gameObject.tag == "MoveCar") {
 			// Parking it off-track and restoring the tag lets a car chase again.
 			gameObject.transform.position = new Vector3 (-3000f, 0, 0);
 			gameObject.tag = "Car";

@@ -50,7 +50,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 	private GameObject[] electricWire;
 	private GameObject[] PollCurrent;
 	private InGameScriptCS hInGameScriptCS;
-	private SoundManagerCS hSoundManagerCS;
+	private SoundController hSoundManagerCS;
 	private ControllerScriptCS hControllerScriptCS;
 	private PlayerFrontColliderScriptCS hPlayerFrontColliderScriptCS;
 	private PlayerSidesColliderScriptCS hPlayerSidesColliderScriptCS;
@@ -85,7 +85,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		levelselectionCS = GameObject.Find("Player").GetComponent<LevelSelection>();
 		if (PeanutPlayerParticleGenerator == null)
 		{
-			if (levelselectionCS.level == LevelSelection.levelName.KrypticCave_Custom || levelselectionCS.levelSelected() == LevelSelection.levelName.Forest_Track)
+			if (levelselectionCS.level == LevelSelection.levelName.Cartoon_Track || levelselectionCS.levelSelected() == LevelSelection.levelName.Forest_Track)
 			{
 				PeanutPlayerParticleGenerator = (ParticleSystem)GameObject.Find("Player/ParticlesGroup/PeanutParticle").GetComponent(typeof(ParticleSystem));
 			}
@@ -498,9 +498,9 @@ public class PowerupsMainControllerCS : MonoBehaviour
 
 	void shieldOrWireintoRubber(bool b){
 
-		// Only KrypticCave_Custom switches wire hazards to their rubber state; the other two
+		// Only Cartoon_Track switches wire hazards to their rubber state; the other two
 		// levels only get the shield.
-		if( levelselectionCS.levelSelected()== LevelSelection.levelName.KrypticCave_Custom)
+		if( levelselectionCS.levelSelected()== LevelSelection.levelName.Cartoon_Track)
 		{
 			Wireinto_RubberActive = b;
 			// The last argument is always true, even when the power-up is being turned off.

@@ -129,6 +129,7 @@ public class StoreScreen : MonoBehaviour {
             if (Player_ManagerCS.UnlockAnother_Character(2500))   //Peanut Amount
             {
                 Othersprite[3].SetActive(false);
+                Playerprefs_Achievement.warriorSelected();
                 Othersprite[1].renderer.enabled = true;
                 FadeINFadeOut_RightTikMark(Othersprite[2], Othersprite[1]);
             }

@@ -31,7 +31,7 @@ public class TutorialCollider : MonoBehaviour
 	/// key null.
 	/// </summary>
 	void Awake() {
-		if (levelSelectionCS.levelSelected ()==LevelSelection.levelName.WaterRun) {
+		if (levelSelectionCS.levelSelected ()==LevelSelection.levelName.Cartoon_Track) {
 			CurrentTutorialName=tutorialName[0];
 		}
 		else if(levelSelectionCS.levelSelected ()==LevelSelection.levelName.Forest_Track){
@@ -46,7 +46,7 @@ public class TutorialCollider : MonoBehaviour
 	void Start () 
 	{
 		// Key presence alone marks the tutorial as shown; the stored value 0 is never read.
-		if (levelSelectionCS.levelSelected () == LevelSelection.levelName.WaterRun) { // level 1	
+		if (levelSelectionCS.levelSelected () == LevelSelection.levelName.Cartoon_Track) { // level 1	
 			if(PlayerPrefs.HasKey(CurrentTutorialName)){
 				return;
 			}

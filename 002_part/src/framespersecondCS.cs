@@ -19,6 +19,16 @@ public class framespersecondCS : MonoBehaviour
 		FPS_Text_Ref = (GUIText)GetComponent(typeof(GUIText));
 	}
 	void Update()
-	{   		
+	{
+		timeleft -= Time.unscaledDeltaTime;
+		accum += 1f / Time.unscaledDeltaTime;
+		++frames;
+		if (timeleft <= 0f) {
+			FPS = accum / frames;
+			FPS_Text_Ref.text = FPS.ToString ("F0") + " FPS";
+			timeleft = updateInterval;
+			accum = 0;
+			frames = 0;
+		}
 	}
 }

@@ -178,7 +178,7 @@ public class setInScreen : MonoBehaviour{
 		
 		else if(myOrientation==orientation.leftBottom){
 			setScale();
-			Temp=new Vector3(screenMin.x+currScaleX+offsetXOfFinal,screenMax.y-currScaleY-offsetYOfFinal,0);
+			Temp=new Vector3(screenMin.x+currScaleX+offsetXOfFinal,screenMin.y+currScaleY+offsetYOfFinal,0);
 		}
 		
 		else if(myOrientation==orientation.rightTop){
@@ -188,7 +188,7 @@ public class setInScreen : MonoBehaviour{
 		
 		else if(myOrientation==orientation.rightBottom){
 			setScale();
-			Temp=new Vector3(screenMin.x+currScaleX+offsetXOfFinal,screenMax.y-currScaleY-offsetYOfFinal,0);
+			Temp=new Vector3(screenMax.x-currScaleX-offsetXOfFinal,screenMin.y+currScaleY+offsetYOfFinal,0);
 		}
 		
 		else if(myOrientation==orientation.inBetween){
@@ -203,14 +203,14 @@ public class setInScreen : MonoBehaviour{
 			float newScaleX=(currCamera.orthographicSize*200)*(Screen.width*1f/Screen.height)/GetComponent<SpriteRenderer>().sprite.texture.width;
 			transform.localScale=new Vector3(newScaleX,newScaleY,1);
 		}
-		// When getPosition is present, it gets Temp as its destination instead of the object
-		// moving now. Otherwise Temp is applied. Temp stays zero for non-corner orientations
-		// unless set by an earlier call.
-		if(this.gameObject.GetComponent<getPosition>() != null)
+		// For a corner, when getPosition is present, it gets Temp as its destination instead of
+		// the object moving now. Otherwise Temp is applied.
+		bool corner = myOrientation >= orientation.leftTop && myOrientation <= orientation.rightBottom;
+		if(corner && this.gameObject.GetComponent<getPosition>() != null)
 		{
 			this.gameObject.GetComponent<getPosition>().DestinationPos = new Vector3(Temp.x,Temp.y,transform.position.z);
 		}
-		else
+		else if(corner)
 		{
 			transform.position=Temp;
 		}
