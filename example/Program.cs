@@ -71,12 +71,9 @@ public class Session
 			UnityEngine.Random.seed = seed;
 		Engine.AddScene ("Loading", LoadingScene.Build);
 		Engine.AddScene ("Main", MainScene.Build);
-		var m = typeof (Session).Assembly.GetType ("TrackScene")?.GetMethod ("Build", new[] { typeof (LevelSelection.levelName) });
-		var track = m == null ? null : (Action<LevelSelection.levelName>)m.CreateDelegate (typeof (Action<LevelSelection.levelName>));
 		for (int i = 0; i < 3; i++) {
 			LevelSelection.levelName t = (LevelSelection.levelName)i;
-			string name = LevelScreen.levelNames [i];
-			Engine.AddScene (name, track != null ? () => track (t) : () => Engine.Out.WriteLine ("[scene] " + name + " can't be built yet (no TrackScene)"));
+			Engine.AddScene (LevelScreen.levelNames [i], () => TrackScene.Build (t));
 		}
 		Engine.LoadFirst ("Loading");
 		return new Session ();

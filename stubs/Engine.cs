@@ -43,6 +43,7 @@ namespace UnityEngine
 			scenes.Clear (); doomed.Clear ();
 			building = null; pendingLevel = null; pendingAsync = null; Quit = false;
 			Time.Reset ();
+			Screen.width = 540; Screen.height = 960;
 			Input.Reset ();
 			nextHeld = false; nextKey = null; downTarget = upTarget = null;
 			Application.loadedLevelName = "";

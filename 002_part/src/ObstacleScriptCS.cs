@@ -75,6 +75,11 @@ public class ObstacleScriptCS : MonoBehaviour {
 			carisMoving = false;
 		} 
 	}
+	private void OnDestroy(){
+		// A chasing car that goes with its patch or scene frees the chase for the next car.
+		if (gameObject.tag == "MoveCar")
+			carisMoving = false;
+	}
 	private void OnCollisionEnter(Collision collision){
 		if (gameObject.tag != "Car")
 			return;

@@ -141,7 +141,9 @@ public class SoundController : MonoBehaviour {
 	}
 	
 	public void PlayerJumpPlay() {
-
+		if(playerJumpSoundClip) {
+			PlayMusicSfx(playerJumpSoundClip,false,1f);
+		}
 	}
 	
 	public void PlayerDuckPlay() {
