@@ -192,10 +192,13 @@ namespace UnityEngine
 			try {
 				return m.Invoke (c, ps.Length == 0 ? null : new[] { arg });
 			} catch (TargetInvocationException e) {
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture (e.InnerException).Throw ();
+				Report (e.InnerException);
 				return null;
 			}
 		}
+
+		/// <summary>As in Unity, a script's exception is logged and the frame goes on.</summary>
+		static void Report (Exception e) => Out.WriteLine ("Exception: " + e.GetType ().Name + ": " + e.Message + "\n" + e.StackTrace);
 
 		internal static void Message (GameObject g, string name, object arg)
 		{
@@ -217,7 +220,9 @@ namespace UnityEngine
 			r.lastFrame = Time.frameCount;
 			while (r.stack.Count > 0) {
 				IEnumerator top = r.stack.Peek ();
-				if (!top.MoveNext ()) { r.stack.Pop (); continue; }
+				bool more;
+				try { more = top.MoveNext (); } catch (Exception e) { Report (e); r.stack.Clear (); break; }
+				if (!more) { r.stack.Pop (); continue; }
 				object y = top.Current;
 				if (y is IEnumerator nested) { r.stack.Push (nested); continue; }
 				r.waitFor = y;

@@ -31,7 +31,9 @@ public sealed class Play : IDisposable
 		int from = log.GetStringBuilder ().Length;
 		foreach (string line in lines)
 			session.Do (line);
-		return log.ToString ().Substring (from);
+		string said = log.ToString ().Substring (from);
+		Assert.DoesNotContain ("Exception: ", said);
+		return said;
 	}
 
 	/// <summary>Boots into the main menu and waits until it has opened.</summary>

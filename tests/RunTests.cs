@@ -134,7 +134,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void The_shield_lets_the_runner_through_obstacles_and_gaps ()
+	public void The_shield_lets_the_runner_through_obstacles_and_gaps_that_drop_it_without ()
 	{
 		using var p = Run ();
 		Shield ();
@@ -143,6 +143,11 @@ public class RunTests
 		p.Do ("wait 1.5");
 		Assert.False (Game.IsGameOver ());
 		Assert.True (Play.Get<MeshRenderer> ("Player/Shield").enabled);
+		Powerups.deactivatePowerup ((int)PowerupsMainControllerCS.PowerUps.Wire_Into_RubberWire);
+		Put ("Gap", 40);
+		p.Do ("wait 2");
+		Assert.True (Game.IsGameOver ());
+		Assert.True (Player.position.y < -50);
 	}
 
 	[Fact]
@@ -425,9 +430,19 @@ public class RunTests
 		Shield ();
 		Vector3 cloud = Play.Find ("Clouds/Cloud1").transform.position;
 		float spin = Play.Find ("Windmill").transform.eulerAngles.z;
+		Transform peanut = Engine.Objects.First (g => g.name == "Peanut(Clone)" && g.activeInHierarchy).transform;
+		float turn = peanut.eulerAngles.y;
+		Animator crate = Put ("Crate", 300, 1).GetComponent<Animator> ();
+		p.Do ("wait 0.2");
+		Assert.True (crate.enabled);
+		Assert.Contains ("trig", crate.triggered);
 		p.Do ("wait 1");
+		Assert.False (crate.enabled);
 		Assert.True (Play.Find ("Clouds/Cloud1").transform.position.x > cloud.x);
 		Assert.NotEqual (spin, Play.Find ("Windmill").transform.eulerAngles.z);
+		Assert.NotEqual (turn, peanut.eulerAngles.y);
+		Assert.True (Play.Get<MeshRenderer> ("Patch4/River").material.mainTextureOffset.x > 0);
+		Assert.InRange (Play.Find ("HUDMainGroup/HUDGroup/HUDCurrencyGroup/PeanutIcon").transform.localScale.x, 10, 11);
 		Assert.Equal ("30 FPS", Play.Get<GUIText> ("FPS").text);
 		Assert.True (Play.One<particleManager> ().IsInvoking ("InvokeWaterSplash"));
 		Assert.Equal ("Hidden/VacuumShaders/Curved World/Particles/Addative", Play.One<ShaderReplacement> ().particleAdditive [0].shader.name);
