@@ -52,7 +52,6 @@ namespace UnityEngine
 		}
 
 		public static void AddScene (string name, Action build) => scenes [name] = build;
-		internal static bool HasScene (string name) => scenes.ContainsKey (name);
 		public static void LoadFirst (string name) => Load (name);
 
 		internal static void RequestLoad (string name, AsyncOperation op)

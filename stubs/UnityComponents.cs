@@ -31,7 +31,6 @@ namespace UnityEngine
 		public float GetFloat (string n) => floats.TryGetValue (n, out float v) ? v : 0;
 		public void SetColor (string n, Color c) => colors [n] = c;
 		public Color GetColor (string n) => colors.TryGetValue (n, out Color c) ? c : Color.white;
-		public bool HasProperty (string n) => true;
 	}
 
 	public class Texture : Object

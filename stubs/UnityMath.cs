@@ -22,17 +22,12 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3 (float x, float y) : this (x, y, 0) { }
 		public static Vector3 zero => new Vector3 (0, 0, 0);
 		public static Vector3 one => new Vector3 (1, 1, 1);
 		public static Vector3 up => new Vector3 (0, 1, 0);
-		public static Vector3 down => new Vector3 (0, -1, 0);
 		public static Vector3 right => new Vector3 (1, 0, 0);
-		public static Vector3 left => new Vector3 (-1, 0, 0);
 		public static Vector3 forward => new Vector3 (0, 0, 1);
-		public static Vector3 back => new Vector3 (0, 0, -1);
 		public float magnitude => Mathf.Sqrt (x * x + y * y + z * z);
-		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 		public static float Distance (Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 		public static Vector3 MoveTowards (Vector3 a, Vector3 b, float d)
@@ -68,8 +63,6 @@ namespace UnityEngine
 		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color (float r, float g, float b) : this (r, g, b, 1) { }
 		public static Color white => new Color (1, 1, 1, 1);
-		public static Color black => new Color (0, 0, 0, 1);
-		public static Color clear => new Color (0, 0, 0, 0);
 		public static Color operator / (Color c, float d) => new Color (c.r / d, c.g / d, c.b / d, c.a / d);
 		public static Color operator * (Color c, float d) => new Color (c.r * d, c.g * d, c.b * d, c.a * d);
 		public static Color operator + (Color c, Color d) => new Color (c.r + d.r, c.g + d.g, c.b + d.b, c.a + d.a);
@@ -95,7 +88,6 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
 		public static float Abs (float f) => Math.Abs (f);
 		public static int Abs (int f) => Math.Abs (f);
 		public static float Clamp (float v, float a, float b) => v < a ? a : v > b ? b : v;
@@ -108,17 +100,11 @@ namespace UnityEngine
 		public static int Max (int a, int b) => a > b ? a : b;
 		public static float Round (float f) => (float)Math.Round (f, MidpointRounding.ToEven);
 		public static int RoundToInt (float f) => (int)Math.Round (f, MidpointRounding.ToEven);
-		public static int FloorToInt (float f) => (int)Math.Floor (f);
-		public static int CeilToInt (float f) => (int)Math.Ceiling (f);
 		public static float Sqrt (float f) => (float)Math.Sqrt (f);
 		public static float Pow (float f, float p) => (float)Math.Pow (f, p);
-		public static float Sin (float f) => (float)Math.Sin (f);
-		public static float Cos (float f) => (float)Math.Cos (f);
 		public static float Sign (float f) => f >= 0 ? 1 : -1;
 		public static float MoveTowards (float a, float b, float d) => Abs (b - a) <= d ? b : a + Sign (b - a) * d;
 		public static float Repeat (float t, float len) => t - (float)Math.Floor (t / len) * len;
-		public static float PingPong (float t, float len) { t = Repeat (t, len * 2); return len - Abs (t - len); }
-		public static bool Approximately (float a, float b) => Abs (a - b) < 1e-5f;
 	}
 
 	public static class Random
@@ -127,6 +113,5 @@ namespace UnityEngine
 		public static int seed { set { rng = new System.Random (value); } }
 		public static int Range (int min, int max) => max <= min ? min : rng.Next (min, max);
 		public static float Range (float min, float max) => min + (float)rng.NextDouble () * (max - min);
-		public static float value => (float)rng.NextDouble ();
 	}
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 		public static bool operator != (Object a, Object b) => !(a == b);
 		public override bool Equals (object o) => o is Object ob ? this == ob : o == null && !this;
 		public override int GetHashCode () => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode (this);
-		public int GetInstanceID () => GetHashCode ();
 		public override string ToString () => name;
 		public static void Destroy (Object o, float t = 0f) => Engine.Destroy (o, t);
 		public static void DontDestroyOnLoad (Object o)
@@ -110,7 +109,6 @@ namespace UnityEngine
 			return null;
 		}
 		public static GameObject[] FindGameObjectsWithTag (string tag) => Engine.objects.Where (g => g.alive && g.tag == tag && g.activeInHierarchy).ToArray ();
-		public static GameObject FindWithTag (string tag) => FindGameObjectsWithTag (tag).FirstOrDefault ();
 	}
 
 	public class Component : Object
@@ -151,7 +149,6 @@ namespace UnityEngine
 			set { localEuler = parentT == null ? value : value - parentT.eulerAngles; }
 		}
 		public Quaternion rotation { get { return Quaternion.Euler (eulerAngles); } set { eulerAngles = value.eulerAngles; } }
-		public Quaternion localRotation { get { return Quaternion.Euler (localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
 		public Vector3 right => Vector3.right;
 		public Vector3 up => Vector3.up;
 		public Vector3 forward => Vector3.forward;

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static float deltaTime { get; private set; }
 		public static float smoothDeltaTime => deltaTime;
-		public static float fixedDeltaTime => frame * timeScale;
 		public static float unscaledDeltaTime => frame;
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
@@ -41,7 +40,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp (int button) => button == 0 && up;
 		public static int touchCount => held ? 1 : 0;
 		public static bool GetKeyDown (KeyCode k) => key == k;
-		public static bool GetKey (KeyCode k) => key == k;
 	}
 
 	public static class Screen
@@ -52,7 +50,7 @@ namespace UnityEngine
 
 	public static class SleepTimeout
 	{
-		public const int NeverSleep = -1, SystemSetting = -2;
+		public const int NeverSleep = -1;
 	}
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
@@ -99,7 +97,7 @@ namespace UnityEngine
 				string[] p = line.Split ('\t');
 				if (p.Length < 3) continue;
 				string v = Uri.UnescapeDataString (p [2]);
-				values [Uri.UnescapeDataString (p [1])] = p [0] == "i" ? int.Parse (v) : p [0] == "f" ? float.Parse (v, System.Globalization.CultureInfo.InvariantCulture) : (object)v;
+				values [Uri.UnescapeDataString (p [1])] = p [0] == "i" ? int.Parse (v) : (object)v;
 			}
 		}
 
@@ -112,19 +110,15 @@ namespace UnityEngine
 		public static void Save ()
 		{
 			if (File == null) return;
-			System.IO.File.WriteAllLines (File, values.Select (kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Uri.EscapeDataString (kv.Key) + "\t"
+			System.IO.File.WriteAllLines (File, values.Select (kv => (kv.Value is int ? "i" : "s") + "\t" + Uri.EscapeDataString (kv.Key) + "\t"
 				+ Uri.EscapeDataString (Convert.ToString (kv.Value, System.Globalization.CultureInfo.InvariantCulture))));
 		}
 
 		public static bool HasKey (string key) => values.ContainsKey (key);
 		public static int GetInt (string key, int defaultValue = 0) => values.TryGetValue (key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat (string key, float defaultValue = 0) => values.TryGetValue (key, out object v) && v is float f ? f : defaultValue;
 		public static string GetString (string key, string defaultValue = "") => values.TryGetValue (key, out object v) && v is string s ? s : defaultValue;
 		public static void SetInt (string key, int value) => Set (key, value);
-		public static void SetFloat (string key, float value) => Set (key, value);
 		public static void SetString (string key, string value) => Set (key, value);
-		public static void DeleteKey (string key) { values.Remove (key); Save (); }
-		public static void DeleteAll () { values.Clear (); Save (); }
 	}
 
 	public static class Debug

@@ -226,7 +226,7 @@ public class RunTests
 		GameObject peanut = Put ("Peanut", 30);
 		p.Do ("wait 0.3");
 		Assert.False (peanut.activeSelf);
-		Assert.Equal (1, Powerups.getCurrencyUnits () - 0);
+		Assert.Equal (1, Powerups.getCurrencyUnits ());
 		Powerups.collectedPowerup ((int)PowerupsMainControllerCS.PowerUps.Two_x);
 		Put ("Peanut", 30);
 		p.Do ("wait 0.3");
@@ -415,7 +415,7 @@ public class RunTests
 		using var p = Run ();
 		Shield ();
 		p.Do ("wait 1.5");
-		Assert.Equal ("level1_Tutorial", PlayerPrefs.HasKey ("level1_Tutorial") ? "level1_Tutorial" : "");
+		Assert.True (PlayerPrefs.HasKey ("level1_Tutorial"));
 		Assert.True (Play.Find ("HUDMainGroup/Gesture"));
 		Assert.True (TutorialCollider.DoneAllSwipe [0]);
 		Game.procesClicksDeathMenu (MenuScriptCS.GameOverMenuEvents.Restart);
@@ -446,11 +446,6 @@ public class RunTests
 		Assert.Equal ("30 FPS", Play.Get<GUIText> ("FPS").text);
 		Assert.True (Play.One<particleManager> ().IsInvoking ("InvokeWaterSplash"));
 		Assert.Equal ("Hidden/VacuumShaders/Curved World/Particles/Addative", Play.One<ShaderReplacement> ().particleAdditive [0].shader.name);
-		CurvedWorld_GlobalController_Check (p);
-	}
-
-	static void CurvedWorld_GlobalController_Check (Play p)
-	{
 		var bend = Play.One<VacuumShaders.CurvedWorld.CurvedWorld_GlobalController> ();
 		for (int i = 0; i < 8; i++) {
 			Shield ();
