@@ -125,9 +125,12 @@ static class TrackScene
 		pm.currentLevel = LevelSelection.levelName.Cartoon_Track;
 		pm.pos_WaterSplashParticle = Obj ("SplashPoint", fx, 10, 0, 0).transform;
 		pm.boomSplash = Particles ("BoomSplash", fx);
-		pm.waterSplash = Particles ("WaterSplash", templates, false).gameObject;
-		pm.vibrate_Water = Particles ("VibrateWater", templates, false).gameObject;
-		pm.Water_Drop = Particles ("WaterDrop", templates, false).gameObject;
+		// Held active under an inactive holder, as a prefab is: their copies come out active.
+		GameObject splashes = Obj ("Splashes", templates);
+		splashes.SetActive (false);
+		pm.waterSplash = Particles ("WaterSplash", splashes).gameObject;
+		pm.vibrate_Water = Particles ("VibrateWater", splashes).gameObject;
+		pm.Water_Drop = Particles ("WaterDrop", splashes).gameObject;
 		GameObject mesh = Obj ("PlayerMesh", Obj ("PlayerRotation", player));
 		GameObject body = Obj ("Prisoner(MecAnim)", mesh);
 		body.AddComponent<SkinnedMeshRenderer> ();

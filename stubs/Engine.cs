@@ -199,8 +199,10 @@ namespace UnityEngine
 		/// <summary>As in Unity, a script's exception is logged and the frame goes on.</summary>
 		static void Report (Exception e) => Out.WriteLine ("Exception: " + e.GetType ().Name + ": " + e.Message + "\n" + e.StackTrace);
 
+		/// <summary>As in Unity, an inactive or destroyed object gets no message.</summary>
 		internal static void Message (GameObject g, string name, object arg)
 		{
+			if (!g || !g.activeInHierarchy) return;
 			foreach (Component c in g.components.ToArray ())
 				if (c is MonoBehaviour m && m.awoken) Call (m, name, arg, true);
 		}

@@ -146,7 +146,7 @@ namespace UnityEngine
 				try { data = System.IO.File.ReadAllBytes (url.Substring (7)); } catch (Exception e) { failure = e.Message; }
 				finished = true;
 			} else {
-				task = client.GetByteArrayAsync (url);
+				try { task = client.GetByteArrayAsync (url); } catch (Exception e) { task = Task.FromException<byte[]> (e); }
 				Engine.downloads.Add (this);
 			}
 		}

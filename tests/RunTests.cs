@@ -231,7 +231,7 @@ public class RunTests
 		Put ("Peanut", 30);
 		p.Do ("wait 0.3");
 		Assert.Equal (3, Powerups.getCurrencyUnits ());
-		Put ("Gift", 20);
+		Put ("Gift", 8);
 		string shown = p.Do ("wait 0.15", "show");
 		int gift = Powerups.getCurrencyUnits () - 3;
 		Assert.InRange (gift, 50, 99);
@@ -445,6 +445,7 @@ public class RunTests
 		Assert.InRange (Play.Find ("HUDMainGroup/HUDGroup/HUDCurrencyGroup/PeanutIcon").transform.localScale.x, 10, 11);
 		Assert.Equal ("30 FPS", Play.Get<GUIText> ("FPS").text);
 		Assert.True (Play.One<particleManager> ().IsInvoking ("InvokeWaterSplash"));
+		Assert.Contains (Engine.Objects, g => g.name == "WaterSplash(Clone)" && g.activeInHierarchy && Mathf.Abs (g.transform.position.x - Player.position.x) < 20);
 		Assert.Equal ("Hidden/VacuumShaders/Curved World/Particles/Addative", Play.One<ShaderReplacement> ().particleAdditive [0].shader.name);
 		var bend = Play.One<VacuumShaders.CurvedWorld.CurvedWorld_GlobalController> ();
 		for (int i = 0; i < 8; i++) {
