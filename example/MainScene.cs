@@ -23,7 +23,7 @@ static class MainScene
 		Obj ("PeanutsManager").AddComponent<PeanutsManager> ();
 		StoreUI_Android iap = Obj ("StoreUI").AddComponent<StoreUI_Android> ();
 		Obj ("EasyTouch").AddComponent<EasyTouch> ();
-		Sound (Sprite (), Sprite ());
+		Sound ();
 		MeshRenderer black = Obj ("BlackBackground", null, -500, 200, 55).AddComponent<MeshRenderer> ();
 		black.material = Mat ();
 		black.enabled = false;

@@ -60,8 +60,8 @@ static class Kit
 		return new List<T> (a);
 	}
 
-	// Every clip slot gets a one-second blank clip named after it; soundSprites only where the menu's sound button is.
-	public static SoundController Sound (params Sprite[] soundSprites)
+	// Every clip slot gets a one-second blank clip named after it, and the two sound sprites, as in every scene.
+	public static SoundController Sound ()
 	{
 		GameObject go = Obj ("SoundManager");
 		foreach (string n in new[] { "BackGroundSound", "SFX1", "SFX2", "SFX3", "SFX4" })
@@ -72,7 +72,7 @@ static class Kit
 				f.SetValue (s, AudioClip.Create (f.Name, 44100, 1, 44100, false, false));
 			else if (f.FieldType == typeof (List<AudioClip>))
 				f.SetValue (s, L (AudioClip.Create (f.Name, 44100, 1, 44100, false, false)));
-		s.soundSprites = soundSprites;
+		s.soundSprites = new[] { Sprite (), Sprite () };
 		return s;
 	}
 }

@@ -107,7 +107,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Only_one_GlobalManager_survives_returning_to_the_menu ()
+	public void Only_one_GlobalManager_and_only_the_new_menus_listeners_survive_returning_to_the_menu ()
 	{
 		using var p = new Play ();
 		p.Menu ();
@@ -116,5 +116,7 @@ public class MenuTests
 		p.Do ("wait 1");
 		Assert.Single (GameObject.FindGameObjectsWithTag ("GlobalManager"));
 		Assert.True (first);
+		Assert.All (PeanutsManager.PeanutAction.GetInvocationList (), d => Assert.True ((Object)d.Target));
+		Assert.True ((Object)Assert.Single (SwipeControlsCS.swipeAction.GetInvocationList ()).Target);
 	}
 }

@@ -198,6 +198,15 @@ public class RunTests
 			p.Do ("wait 2.5");
 			Assert.True (car.transform.position.x < x);
 			Assert.Equal (parked, idle.transform.position);
+			float dz = car.transform.position.z - Player.position.z;
+			p.Do (dz > 1 ? "swipe left" : dz < -1 ? "swipe right" : "wait 0");
+			for (int i = 0; i < 40 && car.transform.position.x > Player.position.x; i++) {
+				Shield ();
+				p.Do ("wait 0.25");
+			}
+			x = car.transform.position.x;
+			p.Do ("wait 1");
+			Assert.Equal (x, car.transform.position.x);
 			Game.procesClicksDeathMenu (MenuScriptCS.GameOverMenuEvents.Restart);
 			p.Do ("wait 3");
 		}
@@ -259,6 +268,22 @@ public class RunTests
 		Assert.False (Powerups.isPowerupActive (PowerupsMainControllerCS.PowerUps.Two_x));
 		Assert.Equal (-200, twox.position.y);
 		Assert.True (Powerups.isPowerupActive (PowerupsMainControllerCS.PowerUps.Wire_Into_RubberWire));
+	}
+
+	[Fact]
+	public void Power_ups_work_without_their_HUD_meters_on_a_track_whose_menu_script_is_off ()
+	{
+		using var p = new Play ();
+		p.Menu ();
+		Application.LoadLevel ("City");
+		p.Do ("wait 0.04");
+		Play.One<MenuScriptCS> ().enabled = false;
+		p.Do ("wait 1");
+		Powerups.collectedPowerup ((int)PowerupsMainControllerCS.PowerUps.Two_x);
+		Powerups.collectedPowerup ((int)PowerupsMainControllerCS.PowerUps.Currency);
+		Assert.Equal (2, Powerups.getCurrencyUnits ());
+		p.Do ("wait 11");
+		Assert.False (Powerups.isPowerupActive ());
 	}
 
 	[Fact]

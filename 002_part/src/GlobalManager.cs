@@ -41,11 +41,11 @@ public class GlobalManager : MonoBehaviour
 	void Awake ()
 	{
 		DontDestroyOnLoad (transform.gameObject);
-		// Only the first object the tag search returns survives, and that object may not be this
-		// one.
+		// The manager kept from an earlier load survives; a newer copy destroys itself.
 		GameObject[] other = GameObject.FindGameObjectsWithTag ("GlobalManager");
-		for (int i = 1; i < other.Length; i++) {
-			Destroy (other [i]);
+		for (int i = 0; i < other.Length; i++) {
+			if (other [i] != gameObject)
+				Destroy (gameObject);
 		}
 		AppsFlyer.setAppsFlyerKey ("YOUR_APPSFLYER_DEV_KEY");
 		AppsFlyer.setAppID ("YOUR_APP_ID");

@@ -237,6 +237,7 @@ public class LevelScreen : MonoBehaviour
                 // that already ended.
                 Menu_Manager.backButtonList.RemoveAt(Menu_Manager.backButtonList.Count - 1);
                 ConfirmationDialogueBoxManagerCS.EnableScreen(new string[] { " Something went ", "wrong..!!" }, new int[1] { 4 });
+                download.Dispose();
                 yield break;
             }
             else

@@ -56,9 +56,14 @@ public class Menu_Manager : MonoBehaviour
         if (MainCamera == null)
             MainCamera = GameObject.Find("Main Camera");
 
-        // Added on every Awake without removal, so reloading the menu adds another subscription.
+        // Removed again in OnDestroy, so a reloaded menu leaves no stale subscription.
         PeanutsManager.PeanutAction += updatePeanuts;
 
+    }
+
+    void OnDestroy()
+    {
+        PeanutsManager.PeanutAction -= updatePeanuts;
     }
 
 

@@ -63,7 +63,7 @@ public class ObstacleScriptCS : MonoBehaviour {
 
 	private void MoveCar(){
 		if (Vector3.Distance (this.transform.position, PlayerPos.transform.position) < 1800f && carisMoving == false && isgameScriptCS.IsGameStarted() && (!isgameScriptCS.IsGameOver())) {
-			// While tagged MoveCar, OnCollisionEnter ignores all hits.
+			// Only while tagged MoveCar does OnCollisionEnter stop it on the runner.
 			gameObject.tag = "MoveCar";
 			carisMoving = true;
 			// Aims 500 units short of the player's x at the moment it starts, over 15 s.
@@ -81,7 +81,7 @@ public class ObstacleScriptCS : MonoBehaviour {
 			carisMoving = false;
 	}
 	private void OnCollisionEnter(Collision collision){
-		if (gameObject.tag != "Car")
+		if (gameObject.tag != "MoveCar")
 			return;
 		if (collision.gameObject.layer == 17) {
 			iTween.Stop (gameObject);

@@ -50,11 +50,12 @@ public class PatchMeshRender : MonoBehaviour
 	void getPosition (Vector3 s, Vector3 e)
 	{
 		while (s.x < e.x) {
-			// Values 0-2 place the next pooled obstacle and 3 leaves a gap. Value 1 negates X
-			// scale, so reusing an obstacle that way again toggles the mirror back.
+			// Values 0-2 place the next pooled obstacle and 3 leaves a gap. Value 1 mirrors it on X;
+			// the others place it unmirrored.
 			int flipcheck = Random.Range (0, 4); //enable to add a fliped obstacle.
 			if (flipcheck < 3 && cd < Frequency && cd < GeneratedList.Count) {
 				GameObject go = GeneratedList [cd].gameObject;
+				go.transform.localScale = new Vector3 (Mathf.Abs (go.transform.localScale.x), go.transform.localScale.y, go.transform.localScale.z);
 				if (flipcheck == 0) {
 					go.transform.position = s;
 				} else if (flipcheck == 1) {

@@ -179,11 +179,13 @@ public class PowerupsMainControllerCS : MonoBehaviour
 	/// </summary>
 	void FixedUpdate()
 	{
+#if UNITY_EDITOR
 		if (Input.GetKeyDown(KeyCode.H))
 		{
 			activatePowerUp(3);
 			fPowerupStartTime[3] = Time.time;
 		}
+#endif
 		
 		if(hInGameScriptCS.isGamePaused()){
 			for(int i = 0 ; i <iPowerupCount ; i++)
@@ -283,7 +285,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		// Already active: only the meter moves to the front; side effects are not applied twice.
 		if (bPowerupStatus[index])
 		{
-			addedPowerup(powerupList[index],false);
+			if(hInGameScriptCS.isCustomMenuEnabled()) addedPowerup(powerupList[index],false);
 			return;
 		}
 
@@ -293,7 +295,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		{
 
 
-			addedPowerup(tHUDPUMeterScooter.gameObject,false);
+			if(hInGameScriptCS.isCustomMenuEnabled()) addedPowerup(tHUDPUMeterScooter.gameObject,false);
 			ScooterAnimationActive =true;
 			hControllerScriptCS.activateScooter_Animation();
 
@@ -301,7 +303,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		else if (index == (int)PowerUps.Two_x)
 		{
 
-			addedPowerup(tHUDPUMeterTwox.gameObject,false);
+			if(hInGameScriptCS.isCustomMenuEnabled()) addedPowerup(tHUDPUMeterTwox.gameObject,false);
 
 			TWOXPowerUpActive(2);
 
@@ -309,12 +311,12 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		else if (index == (int)PowerUps.Rubber_Shoes)
 		{
 
-			addedPowerup(tHUDPUMeterShoes.gameObject,false);
+			if(hInGameScriptCS.isCustomMenuEnabled()) addedPowerup(tHUDPUMeterShoes.gameObject,false);
 			hControllerScriptCS.activateShoes_Animation();
 		}		
 		else if (index == (int)PowerUps.Wire_Into_RubberWire) 
 		{
-			addedPowerup(tHUDPUMeterWire_Rubber.gameObject,false);
+			if(hInGameScriptCS.isCustomMenuEnabled()) addedPowerup(tHUDPUMeterWire_Rubber.gameObject,false);
 			shieldOrWireintoRubber(true);
 		}
 		
@@ -328,24 +330,24 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		bPowerupStatus[index] = false;
 		if (index == (int)PowerUps.Scooter )
 		{
-			addedPowerup(tHUDPUMeterScooter.gameObject,true);
+			if(hInGameScriptCS.isCustomMenuEnabled()) addedPowerup(tHUDPUMeterScooter.gameObject,true);
 			ScooterAnimationActive = false;
 			hControllerScriptCS.deactiveScooter_Animation();
 		}
 		else if (index == (int)PowerUps.Two_x)
 		{
-			addedPowerup(tHUDPUMeterTwox.gameObject,true);
+			if(hInGameScriptCS.isCustomMenuEnabled()) addedPowerup(tHUDPUMeterTwox.gameObject,true);
 
 			TWOXPowerUpActive(1);
 		}
 		else if (index == (int)PowerUps.Rubber_Shoes)
 		{
-			addedPowerup(tHUDPUMeterShoes.gameObject,true);
+			if(hInGameScriptCS.isCustomMenuEnabled()) addedPowerup(tHUDPUMeterShoes.gameObject,true);
 			hControllerScriptCS.deactivateShoes_Animation();
 		}		
 		else if (index == (int)PowerUps.Wire_Into_RubberWire)
 		{
-			addedPowerup(tHUDPUMeterWire_Rubber.gameObject,true);
+			if(hInGameScriptCS.isCustomMenuEnabled()) addedPowerup(tHUDPUMeterWire_Rubber.gameObject,true);
 			shieldOrWireintoRubber(false);
 
 		}

@@ -45,9 +45,8 @@ public class Random_set_Position : MonoBehaviour
 		}
 		else if(Obstacle == Obstacles.Eletrician)
 		{
-			// The early return happens only when both arrays are empty; if just one is empty, the
-			// Random.Range index below goes out of range.
-			if(Zvalue.Length == 0 && Xvalue.Length == 0){
+			// Either array empty leaves the position as it is, as there is nothing to pick from.
+			if(Zvalue.Length == 0 || Xvalue.Length == 0){
 				
 				return;
 			}

@@ -98,7 +98,7 @@ public class Scrolleffect : MonoBehaviour {
 
 		// The drag is allowed within 200 past either bound, but the clamp below lets the low end
 		// reach 237 below minVal.
-		if(currPos + g.deltaPosition.y >= (minVal - 200) && currPos + g.deltaPosition.y <= (maxVal + 200)){       
+		if(currPos - g.deltaPosition.y >= (minVal - 200) && currPos - g.deltaPosition.y <= (maxVal + 200)){       
 			// Swipe input is scaled by 1.5 and inverted, so moving up lowers x.
 			currPos -= g.deltaPosition.y * 1.5f;
 			currPos = Mathf.Clamp(currPos, minVal-237, maxVal + 200);   

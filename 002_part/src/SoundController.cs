@@ -280,7 +280,7 @@ public class SoundController : MonoBehaviour {
 			if(soundDescription){
 				soundDescription.text = "Sound On";
 			}
-			if(soundSprites.Length >0){
+			if(soundSprites.Length >0 && soundImage){
 				soundImage.sprite = soundSprites[0];
 			}
 			
@@ -291,7 +291,7 @@ public class SoundController : MonoBehaviour {
 			if(soundDescription){
 				soundDescription.text = "Sound Off";
 			}
-			if(soundSprites.Length >0){
+			if(soundSprites.Length >0 && soundImage){
 				soundImage.sprite = soundSprites[1];
 			}
 		}

@@ -45,6 +45,14 @@ public class StoreScreen : MonoBehaviour {
         SwipeControlsCS.swipeAction += Swipehere;
     }
 
+    private void OnDisable() {
+        SwipeControlsCS.swipeAction -= Swipehere;
+    }
+
+    private void OnDestroy() {
+        PeanutsManager.PeanutAction -= updatePeanuts;
+    }
+
 	// Use this for initialization
 	void Start () {
         // Starts at 1 so every panel but the first is pushed back. Panel 0 is brought forward by
