@@ -1,4 +1,4 @@
-// Jobs 1-4: boot, the menu's intro, the back key, the sound button; and the rules they rest on.
+// Boot, the menu's intro, the back key, the sound button; and the rules they rest on.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 13-22: a run on the track scenes, reached from the menu's Play; and the rules they rest on.
+// A run on the track scenes, reached from the menu's Play; and the rules they rest on.
 using System.IO;
 using System.Linq;
 using UnityEngine;

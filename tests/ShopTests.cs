@@ -1,4 +1,4 @@
-// Jobs 5-12: the track list, unlocking, playing a track, leaderboard and achievements, the store, upgrades, characters, the peanut shop.
+// The track list, unlocking, playing a track, leaderboard and achievements, the store, upgrades, characters, the peanut shop.
 using System;
 using System.IO;
 using System.Linq;

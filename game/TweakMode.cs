@@ -1,4 +1,4 @@
-//TweakMode34.cs
+//TweakMode.cs
 //The two types of features (basic and complex)
 using UnityEngine;
 
@@ -6,7 +6,7 @@ using UnityEngine;
 /// Basic is zero, the default; append modes to keep saved numbers.
 /// </summary>
 [System.Serializable]
-public enum TweakMode34{
+public enum TweakMode{
 	Basic,
 	Complex,
 }
