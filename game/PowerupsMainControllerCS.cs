@@ -50,12 +50,12 @@ public class PowerupsMainControllerCS : MonoBehaviour
 	private GameObject[] electricWire;
 	private GameObject[] PollCurrent;
 	private InGameScriptCS hInGameScriptCS;
-	private SoundController hSoundManagerCS;
+	private SoundController hSoundControllerCS;
 	private ControllerScriptCS hControllerScriptCS;
 	private PlayerFrontColliderScriptCS hPlayerFrontColliderScriptCS;
 	private PlayerSidesColliderScriptCS hPlayerSidesColliderScriptCS;
 	private StoreManager hStoreManagerCS;
-	private PatchesRandomizerCS hPathcesRandomizerCS;
+	private PatchesRandomizerCS hPatchesRandomizerCS;
 	private LevelSelection levelselectionCS;
 	private Transform tHUDPUMeterTwox;
 	private Transform tHUDPUMeterWire_Rubber;
@@ -102,7 +102,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		hControllerScriptCS = (ControllerScriptCS)GetComponent(typeof(ControllerScriptCS));
 		hPlayerFrontColliderScriptCS = (PlayerFrontColliderScriptCS) GameObject.Find("PlayerFrontCollider").GetComponent(typeof(PlayerFrontColliderScriptCS));
 		hPlayerSidesColliderScriptCS = (PlayerSidesColliderScriptCS) GameObject.Find("PlayerSidesCollider").GetComponent(typeof(PlayerSidesColliderScriptCS));
-		hPathcesRandomizerCS = GameObject.Find("Player").GetComponent<PatchesRandomizerCS>();
+		hPatchesRandomizerCS = GameObject.Find("Player").GetComponent<PatchesRandomizerCS>();
 		tPlayer = this.transform;
 		indexofHUDMeter = 0;
 
@@ -142,10 +142,10 @@ public class PowerupsMainControllerCS : MonoBehaviour
 
 			// List order must match the enum slots (Scooter 0, Two_x 1, Shoes 2, Wire 3), because
 			// activatePowerUp looks meters up by index.
-			powerupList.Insert(0, tHUDPUMeterScooter.gameObject);
-			powerupList.Insert(1, tHUDPUMeterTwox.gameObject);
-			powerupList.Insert(2, tHUDPUMeterShoes.gameObject);
-			powerupList.Insert(3, tHUDPUMeterWire_Rubber.gameObject);
+			powerupList.Insert((int)PowerUps.Scooter, tHUDPUMeterScooter.gameObject);
+			powerupList.Insert((int)PowerUps.Two_x, tHUDPUMeterTwox.gameObject);
+			powerupList.Insert((int)PowerUps.Rubber_Shoes, tHUDPUMeterShoes.gameObject);
+			powerupList.Insert((int)PowerUps.Wire_Into_RubberWire, tHUDPUMeterWire_Rubber.gameObject);
 
 		}
 
@@ -182,8 +182,8 @@ public class PowerupsMainControllerCS : MonoBehaviour
 #if UNITY_EDITOR
 		if (Input.GetKeyDown(KeyCode.H))
 		{
-			activatePowerUp(3);
-			fPowerupStartTime[3] = Time.time;
+			activatePowerUp((int)PowerUps.Wire_Into_RubberWire);
+			fPowerupStartTime[(int)PowerUps.Wire_Into_RubberWire] = Time.time;
 		}
 #endif
 		
@@ -203,45 +203,45 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		for (int i = 0; i < iPowerupCount; i++)
 		{
 			
-			if(bPowerupStatus[(int)0])//Scooter is powerup that is active
+			if(bPowerupStatus[(int)PowerUps.Scooter])//Scooter is powerup that is active
 			{
 
-				PowerupHUDVisualScooter(Time.time - fPowerupStartTime[(int)0], fPowerupTotalDuration[(int)0]);
-				if(Time.time - fPowerupStartTime[(int)0] >= fPowerupTotalDuration[(int)0])
+				PowerupHUDVisualScooter(Time.time - fPowerupStartTime[(int)PowerUps.Scooter], fPowerupTotalDuration[(int)PowerUps.Scooter]);
+				if(Time.time - fPowerupStartTime[(int)PowerUps.Scooter] >= fPowerupTotalDuration[(int)PowerUps.Scooter])
 				{
-					deactivatePowerup((int)0);
+					deactivatePowerup((int)PowerUps.Scooter);
 				}
 			}
-			if(bPowerupStatus[(int)1])//TWoX is powerup that is active
+			if(bPowerupStatus[(int)PowerUps.Two_x])//TWoX is powerup that is active
 			{
 
 				
-				PowerupHUDVisualTwox(Time.time - fPowerupStartTime[(int)1], fPowerupTotalDuration[(int)1]);
-				if((Time.time - fPowerupStartTime[(int)1]) >= fPowerupTotalDuration[(int)1])
+				PowerupHUDVisualTwox(Time.time - fPowerupStartTime[(int)PowerUps.Two_x], fPowerupTotalDuration[(int)PowerUps.Two_x]);
+				if((Time.time - fPowerupStartTime[(int)PowerUps.Two_x]) >= fPowerupTotalDuration[(int)PowerUps.Two_x])
 				{
-						deactivatePowerup((int)1);
+						deactivatePowerup((int)PowerUps.Two_x);
 				}
 			}
-			if(bPowerupStatus[(int)2])//Rubber powerup is active 
+			if(bPowerupStatus[(int)PowerUps.Rubber_Shoes])//Rubber powerup is active 
 			{
 
 				
-				PowerupHUDVisualShoes(Time.time - fPowerupStartTime[(int)2], fPowerupTotalDuration[(int)2]);
-				if(Time.time - fPowerupStartTime[(int)2] >= fPowerupTotalDuration[(int)2])
+				PowerupHUDVisualShoes(Time.time - fPowerupStartTime[(int)PowerUps.Rubber_Shoes], fPowerupTotalDuration[(int)PowerUps.Rubber_Shoes]);
+				if(Time.time - fPowerupStartTime[(int)PowerUps.Rubber_Shoes] >= fPowerupTotalDuration[(int)PowerUps.Rubber_Shoes])
 				{
 
-						deactivatePowerup((int)2);
+						deactivatePowerup((int)PowerUps.Rubber_Shoes);
 					
 				}
 			}
-			if(bPowerupStatus[(int)3])
+			if(bPowerupStatus[(int)PowerUps.Wire_Into_RubberWire])
 			{
 
 				
-				PowerupHUDVisualWire_Rubber(Time.time - fPowerupStartTime[(int)3], fPowerupTotalDuration[(int)3]);
-				if(Time.time - fPowerupStartTime[(int)3] >= fPowerupTotalDuration[(int)3])
+				PowerupHUDVisualWire_Rubber(Time.time - fPowerupStartTime[(int)PowerUps.Wire_Into_RubberWire], fPowerupTotalDuration[(int)PowerUps.Wire_Into_RubberWire]);
+				if(Time.time - fPowerupStartTime[(int)PowerUps.Wire_Into_RubberWire] >= fPowerupTotalDuration[(int)PowerUps.Wire_Into_RubberWire])
 				{
-						deactivatePowerup((int)3);
+						deactivatePowerup((int)PowerUps.Wire_Into_RubberWire);
 
 
 					
@@ -252,8 +252,8 @@ public class PowerupsMainControllerCS : MonoBehaviour
 
 	public void collectedPowerup(int index)
 	{
-		// Index 5 is Currency; with Two_x active each coin adds 2 instead of 1.
-		if(index == 5){
+		// With Two_x active each coin adds 2 instead of 1.
+		if(index == (int)PowerUps.Currency){
 			iCurrencyUnits+= CurrancyCounterMultiply;
 			SoundController.Instance.PeanutCollectPlay();
 		}  
@@ -279,8 +279,6 @@ public class PowerupsMainControllerCS : MonoBehaviour
 	
 	private void activatePowerUp(int index)
 	{
-
-		if(hInGameScriptCS.isCustomMenuEnabled()){}
 
 		// Already active: only the meter moves to the front; side effects are not applied twice.
 		if (bPowerupStatus[index])
@@ -493,9 +491,9 @@ public class PowerupsMainControllerCS : MonoBehaviour
 	/// <summary>
 	/// The value becomes the number of units added per coin; 2 while Two_x is on, 1 otherwise.
 	/// </summary>
-	public void TWOXPowerUpActive(int cUPPP)
+	public void TWOXPowerUpActive(int iMultiplier)
 	{
-		CurrancyCounterMultiply = cUPPP;
+		CurrancyCounterMultiply = iMultiplier;
 	}
 
 	void shieldOrWireintoRubber(bool b){
@@ -506,8 +504,8 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		{
 			Wireinto_RubberActive = b;
 			// The last argument is always true, even when the power-up is being turned off.
-			hPathcesRandomizerCS.activeAnimationOfElectricWire_Electrician(hPathcesRandomizerCS.getCurrentPatch(),
-			                                                               hPathcesRandomizerCS.getNextPatch(),
+			hPatchesRandomizerCS.activeAnimationOfElectricWire_Electrician(hPatchesRandomizerCS.getCurrentPatch(),
+			                                                               hPatchesRandomizerCS.getNextPatch(),
 			                                                               true);
 			ShieldEnable =b;
 			ShieldCover.renderer.enabled=b;
@@ -526,17 +524,17 @@ public class PowerupsMainControllerCS : MonoBehaviour
 	/// </summary>
 	public static void setPowerUpTimer(){
 		
-		bPowerupStatus[(int)0] = false;
-		fPowerupTotalDuration[(int)0] = 10+( PlayerPrefs.GetInt("ScooterIndex"))*5;
+		bPowerupStatus[(int)PowerUps.Scooter] = false;
+		fPowerupTotalDuration[(int)PowerUps.Scooter] = 10+( PlayerPrefs.GetInt("ScooterIndex"))*5;
 		
-		bPowerupStatus[(int)1] = false;
-		fPowerupTotalDuration[(int)1] = 10.0f+(PlayerPrefs.GetInt("TwoxIndex"))*5.0f;
+		bPowerupStatus[(int)PowerUps.Two_x] = false;
+		fPowerupTotalDuration[(int)PowerUps.Two_x] = 10.0f+(PlayerPrefs.GetInt("TwoxIndex"))*5.0f;
 
-		bPowerupStatus[(int)2] = false;
-		fPowerupTotalDuration[(int)2] =10+ ((PlayerPrefs.GetInt("RubberIndex"))*5);
+		bPowerupStatus[(int)PowerUps.Rubber_Shoes] = false;
+		fPowerupTotalDuration[(int)PowerUps.Rubber_Shoes] =10+ ((PlayerPrefs.GetInt("RubberIndex"))*5);
 			
-		bPowerupStatus[(int)3] = false;
-		fPowerupTotalDuration[(int)3] = 10+((PlayerPrefs.GetInt("WireIndex"))*5);
+		bPowerupStatus[(int)PowerUps.Wire_Into_RubberWire] = false;
+		fPowerupTotalDuration[(int)PowerUps.Wire_Into_RubberWire] = 10+((PlayerPrefs.GetInt("WireIndex"))*5);
 	}
 	
 	/// <summary>
@@ -558,8 +556,8 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		if(!hInGameScriptCS.IsGameStarted())
 			return;
 
-		activatePowerUp(2);
-		fPowerupStartTime[2] = Time.time;
+		activatePowerUp((int)PowerUps.Rubber_Shoes);
+		fPowerupStartTime[(int)PowerUps.Rubber_Shoes] = Time.time;
 	}
 
 	/// <summary>
