@@ -14,7 +14,7 @@ public class CameraControllerCS : MonoBehaviour
 		tPlayer = GameObject.Find("Player").transform;
 	}
 
-	public IEnumerator EnableAnimatorOnManiCamera (bool b)
+	public IEnumerator EnableAnimatorOnMainCamera (bool b)
 	{
 		yield return new WaitForSeconds(fIntroTime);
 		GetComponent<Animator>().enabled = b;

@@ -59,7 +59,7 @@ public class MenuScriptCS : MonoBehaviour
 	public GameObject hudPauseCounter;
 	
 	// Misc Scripts
-	private CameraControllerCS hCameraConrtrollScriptcs;
+	private CameraControllerCS hCameraControllerCS;
 	private InGameScriptCS hInGameScriptCS;
 	private PowerupsMainControllerCS hPowerupsMainControllerCS;
 
@@ -144,7 +144,7 @@ public class MenuScriptCS : MonoBehaviour
 		HUDCamera = (Camera)GameObject.Find("HUDMainGroup/HUDCamera").GetComponent(typeof(Camera));
 		hInGameScriptCS = (InGameScriptCS)GameObject.Find("Player").GetComponent(typeof(InGameScriptCS));
 		hPowerupsMainControllerCS = (PowerupsMainControllerCS)GameObject.Find("Player").GetComponent(typeof(PowerupsMainControllerCS));
-		hCameraConrtrollScriptcs = (CameraControllerCS)GameObject.Find("Main Camera").GetComponent(typeof(CameraControllerCS));
+		hCameraControllerCS = (CameraControllerCS)GameObject.Find("Main Camera").GetComponent(typeof(CameraControllerCS));
 
 		//Level Selection
 		levelselectionCS = GameObject.Find("Player").GetComponent<LevelSelection>();
@@ -157,22 +157,22 @@ public class MenuScriptCS : MonoBehaviour
 		tMainMenuButtons = new Transform[iMainMenuButtonsCount];
 		BlackBackGround = tMenuGroup.Find("BlackBackground").gameObject;
 		// Pause Menu
-		tMenuTransforms[0] = (Transform)tMenuGroup.Find("PauseMenu").GetComponent(typeof(Transform));
+		tMenuTransforms[(int)MenuIDs.PauseMenu] = (Transform)tMenuGroup.Find("PauseMenu").GetComponent(typeof(Transform));
 		// iPauseButtonsCount must cover the four lookups below.
 		tPauseButtons = new Transform[iPauseButtonsCount];
-		tPauseButtons[0] = tMenuTransforms[0].Find("Buttons/Button_Resume");
-		tPauseButtons[1] = tMenuTransforms[0].Find("Buttons/Button_Restart");
-		tPauseButtons[2] = tMenuTransforms[0].Find("Buttons/Button_Sound");
-		tPauseButtons[3] = tMenuTransforms[0].Find("Buttons/Button_Menu");
-		TranperentBlackBackGround = tMenuTransforms[0].Find("Background");
+		tPauseButtons[0] = tMenuTransforms[(int)MenuIDs.PauseMenu].Find("Buttons/Button_Resume");
+		tPauseButtons[1] = tMenuTransforms[(int)MenuIDs.PauseMenu].Find("Buttons/Button_Restart");
+		tPauseButtons[2] = tMenuTransforms[(int)MenuIDs.PauseMenu].Find("Buttons/Button_Sound");
+		tPauseButtons[3] = tMenuTransforms[(int)MenuIDs.PauseMenu].Find("Buttons/Button_Menu");
+		TranperentBlackBackGround = tMenuTransforms[(int)MenuIDs.PauseMenu].Find("Background");
 		// Game Over Menu
-		tMenuTransforms[1] = (Transform)tMenuGroup.Find("GameOver").GetComponent(typeof(Transform));
+		tMenuTransforms[(int)MenuIDs.GameOverMenu] = (Transform)tMenuGroup.Find("GameOver").GetComponent(typeof(Transform));
 		tGameOverButtons = new Transform[iGameOverButtonsCount];
-		tGameOverButtons[0]=tMenuTransforms[1].Find("Buttons/Button_Menu");
-		tGameOverButtons[1]=tMenuTransforms[1].Find("Buttons/Button_Restart");
+		tGameOverButtons[0]=tMenuTransforms[(int)MenuIDs.GameOverMenu].Find("Buttons/Button_Menu");
+		tGameOverButtons[1]=tMenuTransforms[(int)MenuIDs.GameOverMenu].Find("Buttons/Button_Restart");
 		ScoreCounterText= (exSpriteFont)GameObject.Find("MenuGroup/GameOver/Buttons/Score/ScoreCounter").GetComponent(typeof(exSpriteFont));
 		PeanutsCounterText= (exSpriteFont)GameObject.Find("MenuGroup/GameOver/Buttons/Peanuts/PeanutsCounter").GetComponent(typeof(exSpriteFont));
-		TranperentBlackBackGroundOfGameOver  = tMenuTransforms[1].Find("Background");
+		TranperentBlackBackGroundOfGameOver  = tMenuTransforms[(int)MenuIDs.GameOverMenu].Find("Background");
 		
 
 		//set on-screen info 
@@ -195,7 +195,7 @@ public class MenuScriptCS : MonoBehaviour
 
 	IEnumerator StartGame()
 	{
-		StartCoroutine (hCameraConrtrollScriptcs.EnableAnimatorOnManiCamera(false));
+		StartCoroutine (hCameraControllerCS.EnableAnimatorOnMainCamera(false));
 		StartCoroutine (hInGameScriptCS.LoadingScreenAnimate(new Vector3(-3.9f,10,-30f), true));
 		// Scaled time. The game launches only after this delay, and the HUD returns 0.5 s after
 		// that.
@@ -210,12 +210,12 @@ public class MenuScriptCS : MonoBehaviour
 	{
 		SetScoreOnScreen();
 		
-		ShowMenu(0);
+		ShowMenu((int)MenuIDs.PauseMenu);
 		
 	}
 	public void displayGameOverMenu(){
 		SetScoreOnScreen();
-		ShowMenu(1);
+		ShowMenu((int)MenuIDs.GameOverMenu);
 	}
 	
 	/// <summary>
@@ -251,7 +251,7 @@ public class MenuScriptCS : MonoBehaviour
 			string strCounter=(Mathf.Round(4-(Time.realtimeSinceStartup-iResumeGameStartTime))).ToString();
 			if(Convert.ToInt32(strCounter) >3)
 			{
-				strCounter=(3).ToString();
+				strCounter="3";
 			}
 			hudPauseCounter.GetComponent<TextMesh>().text= strCounter;
 			hudPauseCounter.transform.GetChild(0).gameObject.GetComponent<TextMesh>().text= strCounter;
@@ -313,11 +313,11 @@ public class MenuScriptCS : MonoBehaviour
 			// shown or while one is closing.
 			if(Physics.Raycast(HUDCamera.ScreenPointToRay(Input.mousePosition),out hit))
 			{
-				if(CurrentMenu == 0)
+				if(CurrentMenu == (int)MenuIDs.PauseMenu)
 				{
 					handlerPauseMenu(hit.transform);
 				}
-				else if(CurrentMenu == 1)
+				else if(CurrentMenu == (int)MenuIDs.GameOverMenu)
 				{					
 					handlerGameOverMenu(hit.transform);
 				}
@@ -404,7 +404,7 @@ public class MenuScriptCS : MonoBehaviour
 	
 	public void GameResume()
 	{
-		CloseMenu(0);
+		CloseMenu((int)MenuIDs.PauseMenu);
 		// Moving to state 1 makes LateUpdate start the countdown. Time stays as it is until the
 		// countdown finishes.
 		iResumeGameState = 1;
@@ -454,7 +454,7 @@ public class MenuScriptCS : MonoBehaviour
 		// The high score is offered on every call, including pauses.
 		LevelSelectionManager.UpdateHighScore_(levelselectionCS.levelSelected(),hInGameScriptCS.getLevelScore());
 	}
-	void FadeINFadeOut_RightTikMark(GameObject RightMark, GameObject Ribben)
+	void FadeINFadeOut_RightTikMark(GameObject RightMark, GameObject Ribbon)
 	{
 		print("FadeIn Effect");
 		// The tick starts at scale 5 and grows to 20 while fading out, as the ribbon fades in, all
@@ -462,8 +462,8 @@ public class MenuScriptCS : MonoBehaviour
 		RightMark.transform.localScale=new Vector3(5f,5f,1f);
 		RightMark.GetComponent<SpriteRenderer>().renderer.enabled=true;
 		RightMark.renderer.material.color=new Color(1,1,1,1);
-		Ribben.renderer.material.color=new Color(1,1,1,0);
-		iTween.ColorTo(Ribben,new Color(1,1,1,1),0.5f);                     
+		Ribbon.renderer.material.color=new Color(1,1,1,0);
+		iTween.ColorTo(Ribbon,new Color(1,1,1,1),0.5f);                     
 		iTween.ScaleTo(RightMark, new Vector3(20f,20f,1f), 0.5f);
 		iTween.ColorTo(RightMark, new Color(1,1,1,0), 0.5f);
 	}
