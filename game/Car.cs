@@ -11,7 +11,7 @@ public class Car : MonoBehaviour
     float generate_time;
     public static bool isPlayingCar;
 
-    InGameScriptCS IhGameScripts;
+    InGameScriptCS hInGameScriptCS;
 
     LevelSelection levelSelectionCS;
 
@@ -19,7 +19,7 @@ public class Car : MonoBehaviour
     void Start()
     {
         levelSelectionCS = GameObject.Find("Player").GetComponent<LevelSelection>();
-        // On HighWay_Track, car, IhGameScripts and isPlayingCar are never set.
+        // On HighWay_Track, car, hInGameScriptCS and isPlayingCar are never set.
         if (levelSelectionCS.level == LevelSelection.levelName.HighWay_Track)
         {
             return;
@@ -30,7 +30,7 @@ public class Car : MonoBehaviour
         car[1] = GameObject.Find("cars/Patch_1_cars/Car_2");
         car[2] = GameObject.Find("cars/Patch_1_cars/Car_3");
         car[3] = GameObject.Find("cars/Patch_1_cars/Car_4");
-        IhGameScripts = GetComponent<InGameScriptCS>();
+        hInGameScriptCS = GetComponent<InGameScriptCS>();
     }
 
     void Update()
@@ -38,7 +38,7 @@ public class Car : MonoBehaviour
         if (levelSelectionCS.level != LevelSelection.levelName.Forest_Track)
             return;
 
-        if (IhGameScripts.IsGameStarted())
+        if (hInGameScriptCS.IsGameStarted())
         {
             return;
         }

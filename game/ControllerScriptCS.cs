@@ -111,7 +111,7 @@ public class ControllerScriptCS : MonoBehaviour
 	{
 		fDuckTime = b ? 0.8f : 0;
 		tColliders[0].localScale = b ? new Vector3(vFrontScale.x, vFrontScale.y * 0.5f, vFrontScale.z) : vFrontScale;
-		hPlayerFallingFirstColliderCS.DicreaseScale(b);
+		hPlayerFallingFirstColliderCS.DecreaseScale(b);
 	}
 
 	bool isSplashTrack ()

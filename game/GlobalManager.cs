@@ -117,7 +117,7 @@ public class GlobalManager : MonoBehaviour
 		Social.ShowAchievementsUI ();
 	}
 
-	public static void UnlockAcheivement (string achievementID, float step)
+	public static void UnlockAchievement (string achievementID, float step)
 	{
 		// Without sign-in the report is dropped.
 		if (Authenticated) {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ObstacleScriptCS : MonoBehaviour {
 
-	private InGameScriptCS isgameScriptCS;
+	private InGameScriptCS hInGameScriptCS;
 	public ElementsGeneratorCS.ElementType obstacleAreaType;
 	public int frequency;
 	public MeshRenderer meshRenderer;
@@ -19,7 +19,7 @@ public class ObstacleScriptCS : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		isgameScriptCS = GameObject.Find ("Player").GetComponent <InGameScriptCS> ();
+		hInGameScriptCS = GameObject.Find ("Player").GetComponent <InGameScriptCS> ();
 		if (PlayerPos == null) {
 			PlayerPos = GameObject.Find ("Player").gameObject;
 		}
@@ -62,7 +62,7 @@ public class ObstacleScriptCS : MonoBehaviour {
 	}
 
 	private void MoveCar(){
-		if (Vector3.Distance (this.transform.position, PlayerPos.transform.position) < 1800f && carisMoving == false && isgameScriptCS.IsGameStarted() && (!isgameScriptCS.IsGameOver())) {
+		if (Vector3.Distance (this.transform.position, PlayerPos.transform.position) < 1800f && carisMoving == false && hInGameScriptCS.IsGameStarted() && (!hInGameScriptCS.IsGameOver())) {
 			// Only while tagged MoveCar does OnCollisionEnter stop it on the runner.
 			gameObject.tag = "MoveCar";
 			carisMoving = true;

@@ -17,15 +17,15 @@ public class PeanutsScreen : MonoBehaviour {
 		};
 
 		PeanutsButton[0].GetComponent<Button_Script> ().OnButtonClick = () => {
-			StoreUI_Android.InApp_Intance.PurchaseClick(0);
+			StoreUI_Android.InApp_Instance.PurchaseClick(0);
 		};
 
 		PeanutsButton[1].GetComponent<Button_Script> ().OnButtonClick = () => {
-			StoreUI_Android.InApp_Intance.PurchaseClick(1);
+			StoreUI_Android.InApp_Instance.PurchaseClick(1);
 		};
 
 		PeanutsButton[2].GetComponent<Button_Script> ().OnButtonClick = () => {
-			StoreUI_Android.InApp_Intance.PurchaseClick(2);
+			StoreUI_Android.InApp_Instance.PurchaseClick(2);
 		};
 	}
 

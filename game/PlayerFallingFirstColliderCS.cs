@@ -38,7 +38,7 @@ public class PlayerFallingFirstColliderCS : MonoBehaviour {
 			if (collision.gameObject.tag == "FallDownObject") {
 				CollideWithFallingFirstObject = true;
 				if (hPlayerSidesColliderScriptCS.CollideWithSideCollider) {
-					PowerupScriptCS.RanderOffParticle ();
+					PowerupScriptCS.RenderOffParticle ();
 					StartCoroutine (hControllerScriptCS.FallDown ());
 				} else
 					StartCoroutine (ColliderBooleanOff ());
@@ -49,7 +49,7 @@ public class PlayerFallingFirstColliderCS : MonoBehaviour {
 			if (collision.gameObject.tag == "FallDownObject") {
 				if(collision.gameObject.name == "Bridge")
 					fallingFromBridge = true;
-				PowerupScriptCS.RanderOffParticle ();
+				PowerupScriptCS.RenderOffParticle ();
 				StartCoroutine (hControllerScriptCS.FallDown ());
 			} 
 		}
@@ -68,7 +68,7 @@ public class PlayerFallingFirstColliderCS : MonoBehaviour {
 		CollideWithFallingFirstObject = false;
 	}
 
-	public void DicreaseScale(bool b){
+	public void DecreaseScale(bool b){
 		if (levelselectionCS.levelSelected() != LevelSelection.levelName.Forest_Track)
 			return;
 		// Forest_Track only: true flattens the collider to 1.5 high and 1 deep.

@@ -30,7 +30,7 @@ public class PlayerFrontColliderScriptCS : MonoBehaviour
 		}
 		else if (!(wire && wire.Obstacle == Random_set_Position.Obstacles.Electric_Wire && PowerupsMainControllerCS.RubberShoesPowerActive))
 		{
-			SoundController.Instance.OstacleCollisionPlay();
+			SoundController.Instance.ObstacleCollisionPlay();
 			CollisionWithObstacle = true;
 			hInGameScriptCS.GameOver();
 		}

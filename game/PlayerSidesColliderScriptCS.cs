@@ -23,7 +23,7 @@ public class PlayerSidesColliderScriptCS : MonoBehaviour
 		if (hPlayerFallingFirstColliderCS.CollideWithFallingFirstObject && !PowerupsMainControllerCS.ShieldEnable
 			&& levelselectionCS.levelSelected() == LevelSelection.levelName.Cartoon_Track)
 		{
-			PowerupScriptCS.RanderOffParticle();
+			PowerupScriptCS.RenderOffParticle();
 			StartCoroutine(hControllerScriptCS.FallDown());
 		}
 	}

@@ -32,7 +32,7 @@ public class Playerprefs_Achievement : MonoBehaviour {
 		}
 		if(score>=ThousandRun){
 			PlayerPrefs.SetInt("ThousandMeterRuninGame",score);
-			GlobalManager.UnlockAcheivement(GlobalManager.achievementID_1KMeter,100);
+			GlobalManager.UnlockAchievement(GlobalManager.achievementID_1KMeter,100);
 			ThousandRunEnable=true;
 		}
 
@@ -45,7 +45,7 @@ public class Playerprefs_Achievement : MonoBehaviour {
 		// Adds the total loaded at Init, so Init must run first. The strict > means exactly 10000
 		// does not unlock.
 		if((score+previousTotalScore)>TenThousandRun){
-			GlobalManager.UnlockAcheivement(GlobalManager.achievementID_10KMeter,100);
+			GlobalManager.UnlockAchievement(GlobalManager.achievementID_10KMeter,100);
 			TenThousandRunEnable=true;
 		}
 	}
@@ -53,7 +53,7 @@ public class Playerprefs_Achievement : MonoBehaviour {
 
 		// An empty array counts as all cleared and unlocks.
 		if(AllLevelUnlock(levelEnable)){
-			GlobalManager.UnlockAcheivement(GlobalManager.achievementID_LevelsUnlocked,100);
+			GlobalManager.UnlockAchievement(GlobalManager.achievementID_LevelsUnlocked,100);
 		}
 	}
 	
@@ -61,7 +61,7 @@ public class Playerprefs_Achievement : MonoBehaviour {
 		if(PlayerPrefs.HasKey(GlobalManager.achievementID_GetWarrior)){
 			return;
 		}
-		GlobalManager.UnlockAcheivement(GlobalManager.achievementID_GetWarrior,100);
+		GlobalManager.UnlockAchievement(GlobalManager.achievementID_GetWarrior,100);
 	}
 	
 	private static int getTotalScore(){
@@ -73,7 +73,7 @@ public class Playerprefs_Achievement : MonoBehaviour {
 
 	public static void allPowerUpdate(bool a){
 		if(a){
-			GlobalManager.UnlockAcheivement(GlobalManager.achievementID_PowerUpUpgrade,100);
+			GlobalManager.UnlockAchievement(GlobalManager.achievementID_PowerUpUpgrade,100);
 		}
 	}
 	private static bool AllLevelUnlock(bool[] hs){

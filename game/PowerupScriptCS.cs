@@ -39,11 +39,11 @@ public class PowerupScriptCS : MonoBehaviour
 	{
 		hPowerupsMainControllerCS.collectedPowerup((int)hRotateCollectibles.powerupType);
 		if (hRotateCollectibles.powerupType == PowerupsMainControllerCS.PowerUps.Currency)
-			PowerupsMainControllerCS.GeneratePeanuteParticle();
+			PowerupsMainControllerCS.GeneratePeanutParticle();
 		gameObject.SetActive(false);
 	}
 
-	public static void RanderOffParticle ()
+	public static void RenderOffParticle ()
 	{
 		foreach (string path in sParticlePaths)
 		{

@@ -541,7 +541,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 	/// The particle system is static and is found only in Awake for the known levels; on any other
 	/// level it stays null.
 	/// </summary>
-	public static void GeneratePeanuteParticle(){
+	public static void GeneratePeanutParticle(){
 		
 		PeanutPlayerParticleGenerator.renderer.enabled = true;
 		PeanutPlayerParticleGenerator.Play();

@@ -158,7 +158,7 @@ public class SoundController : MonoBehaviour {
 		}
 	}
 
-	public void OstacleCollisionPlay() {
+	public void ObstacleCollisionPlay() {
 		if(ObstacleCollisionClips.Count > 0){
 			PlayMusicSfx(ObstacleCollisionClips[Random.Range(0,100) % ObstacleCollisionClips.Count],false,1f);
 		}
@@ -167,14 +167,14 @@ public class SoundController : MonoBehaviour {
 	public void WaterrunSoundPlay (bool t){
 		if(t==false)
 		{
-			CancelInvoke("waterRunSoundIemnumarator");
+			CancelInvoke("playWaterRunSound");
 		}
 		else
 		{
-			InvokeRepeating("waterRunSoundIemnumarator",0,0.75f);
+			InvokeRepeating("playWaterRunSound",0,0.75f);
 		}
 	}
-	public void waterRunSoundIemnumarator()
+	public void playWaterRunSound()
 	{
 		PlayMusicSfx(WaterRunSoundClip,false,1f);
 	}

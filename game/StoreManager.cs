@@ -57,7 +57,7 @@ public class StoreManager : MonoBehaviour {
 	/// Cost of each upgrade step by index: the first step costs 300 and the fifth costs 2000. Index
 	/// 5 means fully upgraded.
 	/// </summary>
-	int[] nextPenutstoUpgrage = new int[]{300,600,1000,1500,2000};
+	int[] nextPeanutsToUpgrade = new int[]{300,600,1000,1500,2000};
 	void Start () {
 		totalPowerUp = 4;
 
@@ -88,32 +88,32 @@ public class StoreManager : MonoBehaviour {
 
 		// A fully upgraded power-up never gets its price text looked up, and its upgrade button is
 		// hidden instead.
-		if (TwoxIndex < nextPenutstoUpgrage.Length) {
-			TWOxUpgradePeanuts = nextPenutstoUpgrage [TwoxIndex];
+		if (TwoxIndex < nextPeanutsToUpgrade.Length) {
+			TWOxUpgradePeanuts = nextPeanutsToUpgrade [TwoxIndex];
 			Two_Text = GameObject.Find ("MenuGroup/Store/GetPeanuts/2xPeanutWhiteBanner/PeanutBanner/PeanutBanner/PeanutsCounter").GetComponent<exSpriteFont> ();
 			Two_Text.text = TWOxUpgradePeanuts.ToString ();
 		} else {
 			DisableupgradeButton(0);
 		}
 
-		if (WireIndex < nextPenutstoUpgrage.Length) {
-			WireTurnUpgradePeanuts = nextPenutstoUpgrage [WireIndex];
+		if (WireIndex < nextPeanutsToUpgrade.Length) {
+			WireTurnUpgradePeanuts = nextPeanutsToUpgrade [WireIndex];
 			Wire_Text = GameObject.Find ("MenuGroup/Store/GetPeanuts/WireTurnIntoRubberWhiteBanner/PeanutBanner/PeanutBanner/PeanutsCounter").GetComponent<exSpriteFont>();
 			Wire_Text.text = WireTurnUpgradePeanuts.ToString ();
 		} else {
 			DisableupgradeButton(1);
 		}
 
-		if (RubberIndex < nextPenutstoUpgrage.Length) {
-			RubberUpgradePeanuts = nextPenutstoUpgrage [RubberIndex];
+		if (RubberIndex < nextPeanutsToUpgrade.Length) {
+			RubberUpgradePeanuts = nextPeanutsToUpgrade [RubberIndex];
 			Rubber_Text = GameObject.Find ("MenuGroup/Store/GetPeanuts/RubberShoesWhiteBanner/PeanutBanner/PeanutBanner/PeanutsCounter").GetComponent<exSpriteFont>();
 			Rubber_Text.text = RubberUpgradePeanuts.ToString ();
 		} else {
 			DisableupgradeButton(2);
 		}
 
-		if (ScooterIndex < nextPenutstoUpgrage.Length) {
-			ScooterUpgradePeanuts = nextPenutstoUpgrage [ScooterIndex];
+		if (ScooterIndex < nextPeanutsToUpgrade.Length) {
+			ScooterUpgradePeanuts = nextPeanutsToUpgrade [ScooterIndex];
 			Scooter_Text = GameObject.Find ("MenuGroup/Store/GetPeanuts/Kid'sScooterWhiteBanner/PeanutBanner/PeanutBanner/PeanutsCounter").GetComponent<exSpriteFont>();
 			Scooter_Text.text = ScooterUpgradePeanuts.ToString ();
 		} else {
@@ -188,7 +188,7 @@ public class StoreManager : MonoBehaviour {
 
 	public void TwoxUpgrade(){
 
-				if (TwoxIndex == nextPenutstoUpgrage.Length) {
+				if (TwoxIndex == nextPeanutsToUpgrade.Length) {
 						return;
 				}
 
@@ -215,10 +215,10 @@ public class StoreManager : MonoBehaviour {
 
 		// After the fifth step the button is hidden; the label then keeps showing the last price
 		// paid.
-		if (TwoxIndex == nextPenutstoUpgrage.Length) {	
+		if (TwoxIndex == nextPeanutsToUpgrade.Length) {	
 			DisableupgradeButton(0);
 				}else{
-			TWOxUpgradePeanuts = nextPenutstoUpgrage [TwoxIndex];
+			TWOxUpgradePeanuts = nextPeanutsToUpgrade [TwoxIndex];
 				}
 
 				Two_Text.text = TWOxUpgradePeanuts.ToString();
@@ -231,7 +231,7 @@ public class StoreManager : MonoBehaviour {
 		
 
 	public void WireUpgrade(){
-				if (WireIndex == nextPenutstoUpgrage.Length) {
+				if (WireIndex == nextPeanutsToUpgrade.Length) {
 						return;
 				}
 
@@ -250,10 +250,10 @@ public class StoreManager : MonoBehaviour {
 				}
 				PeanutsManager.subPeanuts (WireTurnUpgradePeanuts);
 
-		if (WireIndex == nextPenutstoUpgrage.Length) {				
+		if (WireIndex == nextPeanutsToUpgrade.Length) {				
 			DisableupgradeButton(1);
 				}else{
-			WireTurnUpgradePeanuts = nextPenutstoUpgrage [WireIndex];
+			WireTurnUpgradePeanuts = nextPeanutsToUpgrade [WireIndex];
 				}
 				Wire_Text.text = WireTurnUpgradePeanuts.ToString();	
 		
@@ -262,7 +262,7 @@ public class StoreManager : MonoBehaviour {
 		
 
 		public void RubberUpgrade(){
-				if (RubberIndex == nextPenutstoUpgrage.Length) {
+				if (RubberIndex == nextPeanutsToUpgrade.Length) {
 						return;
 				}
 				if((PeanutsManager.totalCollectedPeanuts - RubberUpgradePeanuts) < 0) {
@@ -279,17 +279,17 @@ public class StoreManager : MonoBehaviour {
 								RubberTexture[i].gameObject.GetComponent<SpriteRenderer>().sprite = RubberUpdateSprite;
 				}
 				PeanutsManager.subPeanuts (RubberUpgradePeanuts);
-		if (RubberIndex == nextPenutstoUpgrage.Length) {
+		if (RubberIndex == nextPeanutsToUpgrade.Length) {
 			DisableupgradeButton(2);
 				}else{
-			RubberUpgradePeanuts = nextPenutstoUpgrage [RubberIndex];
+			RubberUpgradePeanuts = nextPeanutsToUpgrade [RubberIndex];
 				}
 				Rubber_Text.text = RubberUpgradePeanuts.ToString();	       
 				PlayerPrefs.SetInt ("RubberIndex", RubberIndex);
 		}
 		
 		public void ScooterUpgrade(){
-				if (ScooterIndex == nextPenutstoUpgrage.Length) {
+				if (ScooterIndex == nextPeanutsToUpgrade.Length) {
 						return;
 				}
 
@@ -308,11 +308,11 @@ public class StoreManager : MonoBehaviour {
 					ScooterTexture[i].gameObject.GetComponent<SpriteRenderer>().sprite = SCooterUpdateSprite;
 				}
 				PeanutsManager.subPeanuts (ScooterUpgradePeanuts);
-		if (ScooterIndex == nextPenutstoUpgrage.Length) {
+		if (ScooterIndex == nextPeanutsToUpgrade.Length) {
 
 			DisableupgradeButton(3);
 				}else{
-			ScooterUpgradePeanuts = nextPenutstoUpgrage [ScooterIndex];
+			ScooterUpgradePeanuts = nextPeanutsToUpgrade [ScooterIndex];
 				}
 
 				Scooter_Text.text = ScooterUpgradePeanuts.ToString();	     

@@ -329,16 +329,16 @@ public class StoreScreen : MonoBehaviour {
 
    
 
-    private void FadeINFadeOut_RightTikMark(GameObject RightMark, GameObject Ribben)
+    private void FadeINFadeOut_RightTikMark(GameObject RightMark, GameObject Ribbon)
     {
         // The tick starts opaque at scale 5 and grows to 20 while fading out. The ribbon fades in
         // over the same half second.
         RightMark.transform.localScale = new Vector3(5, 5, 1);
         RightMark.GetComponent<SpriteRenderer>().renderer.enabled = true;
         RightMark.renderer.material.color = new Color(1, 1, 1, 1);
-        Ribben.renderer.material.color = new Color(1, 1, 1, 0);
+        Ribbon.renderer.material.color = new Color(1, 1, 1, 0);
 
-        iTween.ColorTo(Ribben, new Color(1, 1, 1, 1), .5f);
+        iTween.ColorTo(Ribbon, new Color(1, 1, 1, 1), .5f);
         iTween.ScaleTo(RightMark, new Vector3(20, 20, 1), .5f);
         iTween.ColorTo(RightMark, new Color(1, 1, 1, 0), .5f);
     }

@@ -7,7 +7,7 @@ public class StoreUI_Android : MonoBehaviour
 {	
 	private string[] productIdentifiers;
 	private string product;
-    public static StoreUI_Android InApp_Intance;
+    public static StoreUI_Android InApp_Instance;
 
 	// for dialogbox
 	public ConfirmationDialogueBoxManager ConfirmationDialogueBoxManagerCS;
@@ -19,7 +19,7 @@ public class StoreUI_Android : MonoBehaviour
 	public exSpriteFont LoadingText;
 
 	void Awake(){
-		InApp_Intance= GetComponent<StoreUI_Android>();
+		InApp_Instance= GetComponent<StoreUI_Android>();
 	}
 	// Use this for initialization
 
@@ -65,7 +65,7 @@ public class StoreUI_Android : MonoBehaviour
 		GoogleIAB.purchaseProduct(product);
 	}
 	
-	private void purchaseFailed( string error,int sol) {
+	private void purchaseFailed( string error,int response) {
 		ConfirmationDialogueBoxManagerCS.EnableScreen (new string[]{"Purchase","Failed..!!"}, new int[]{4}, false);
 	}
 	

@@ -98,9 +98,9 @@ public class MenuTests
 	{
 		using var p = new Play ();
 		p.Do ("wait 2");
-		GlobalManager.UnlockAcheivement ("early", 100);
+		GlobalManager.UnlockAchievement ("early", 100);
 		p.Do ("wait 4");
-		GlobalManager.UnlockAcheivement ("late", 100);
+		GlobalManager.UnlockAchievement ("late", 100);
 		Assert.False (PlayerPrefs.HasKey ("early"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("late"));
 		Assert.DoesNotContain ("early", p.Log);
