@@ -121,7 +121,7 @@ public class GlobalManager : MonoBehaviour
 	{
 		// Without sign-in the report is dropped.
 		if (Authenticated) {
-			Social.ReportProgress (achievementID, (double)step, (bool result) => {
+			Social.ReportProgress (achievementID, step, (bool result) => {
 				if (result) {
 					Debug.Log ("Successfully reported achievement progress");	
 					// On success, a PlayerPrefs key named after the achievement is set to 1.

@@ -62,10 +62,9 @@ public class LevelScreen : MonoBehaviour
                     changeUI(true, 0);
                     levelSelectionManagerCS.updateLevel(LevelSelectionManager.levels[1]);
                     Playerprefs_Achievement.completeAllLevel(levelSelectionManagerCS.levelEnable);
-                    string levelUnlockEvent = "LevelUnlock";
                     Dictionary<string, object> level = new Dictionary<string, object>();
                     level.Add("LevelUnlock", levelNames[1]);
-                    GlobalManager.submitAnalyticsEvent(levelUnlockEvent, level);
+                    GlobalManager.submitAnalyticsEvent("LevelUnlock", level);
                 }
                 else
                     OppsSorry(NeedPeanuts_To_UnlockLevels[1] - PeanutsManager.totalCollectedPeanuts);
@@ -77,10 +76,9 @@ public class LevelScreen : MonoBehaviour
                     changeUI(true, 0);
                     levelSelectionManagerCS.updateLevel(LevelSelectionManager.levels[2]);
                     Playerprefs_Achievement.completeAllLevel(levelSelectionManagerCS.levelEnable);
-                    string levelUnlockEvent = "LevelUnlock";
                     Dictionary<string, object> level = new Dictionary<string, object>();
                     level.Add("LevelUnlock", levelNames[2]);
-                    GlobalManager.submitAnalyticsEvent(levelUnlockEvent, level);
+                    GlobalManager.submitAnalyticsEvent("LevelUnlock", level);
                 }
                 else
                     OppsSorry(NeedPeanuts_To_UnlockLevels[2] - PeanutsManager.totalCollectedPeanuts);

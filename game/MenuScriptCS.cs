@@ -433,9 +433,8 @@ public class MenuScriptCS : MonoBehaviour
 			ScoreCounterText.text = hInGameScriptCS.getLevelScore().ToString();	
 			PeanutsCounterText.text = hPowerupsMainControllerCS.getCurrencyUnits().ToString();
 
-			string eventName = "GameOver";
 			var eventValues = new Dictionary<string, object> {{"GamePlayTime",((int)ControllerScriptCS.gameTimeplay).ToString()},{"PeanutCollected",hPowerupsMainControllerCS.getCurrencyUnits().ToString()},{"LevelPlayed",Application.loadedLevelName},{"CharacterUsed",ControllerScriptCS.getCurrentPlayerName()}};
-			GlobalManager.submitAnalyticsEvent(eventName,eventValues);
+			GlobalManager.submitAnalyticsEvent("GameOver",eventValues);
 			GlobalManager.PostToLeaderboard(GlobalManager.currentLeaderBoardId,hInGameScriptCS.getLevelScore());
 		}
 

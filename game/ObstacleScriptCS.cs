@@ -37,8 +37,7 @@ public class ObstacleScriptCS : MonoBehaviour {
 		int randomNumber = Random.Range (0, DisPlacementFactor.Length);
 		setScaleObstacle (DisPlacementFactor [randomNumber]);
 		// With value 10 and a picked factor of 1.5, this returns 15.
-		float temp =  value * DisPlacementFactor [randomNumber];
-		return temp;
+		return value * DisPlacementFactor [randomNumber];
 	}
 
 	private void setScaleObstacle(float f){

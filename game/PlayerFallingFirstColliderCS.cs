@@ -29,9 +29,9 @@ public class PlayerFallingFirstColliderCS : MonoBehaviour {
 	}
 
 	void OnCollisionEnter(Collision collision){
-		// For enum value 0, falls only if the side collider also touches. Otherwise the flag
+		// On Cartoon_Track, falls only if the side collider also touches. Otherwise the flag
 		// clears after 0.2 s.
-		if( (int)levelselectionCS.levelSelected() == 0){
+		if( levelselectionCS.levelSelected() == LevelSelection.levelName.Cartoon_Track){
 			// An active shield skips falling on either level.
 			if (PowerupsMainControllerCS.ShieldEnable)
 				return;

@@ -172,26 +172,22 @@ public class TutorialCollider : MonoBehaviour
 		{
 			if (!DoneAllSwipe[1] && levelSelectionCS.levelSelected() == LevelSelection.levelName.Forest_Track) // level 2
 			{
-				GestureTutorialManager.Direction dirs = GestureTutorialManager.Direction.down;
-				GestureManagerCS.DirectionOfGesture(dirs); //-> down
+				GestureManagerCS.DirectionOfGesture(GestureTutorialManager.Direction.down); //-> down
 				DoneAllSwipe[1] = true;
 			}
 			else if (!DoneAllSwipe[0]) // up
 			{
-				GestureTutorialManager.Direction dirs = GestureTutorialManager.Direction.up;
-				GestureManagerCS.DirectionOfGesture(dirs);
+				GestureManagerCS.DirectionOfGesture(GestureTutorialManager.Direction.up);
 				DoneAllSwipe[0] = true;	
 			}
 			else if (!DoneAllSwipe[2]) {  //right
 				
-				GestureTutorialManager.Direction dirs = GestureTutorialManager.Direction.right;
-				GestureManagerCS.DirectionOfGesture(dirs);
+				GestureManagerCS.DirectionOfGesture(GestureTutorialManager.Direction.right);
 				DoneAllSwipe[2] = true;	
 			}
 			else if (!DoneAllSwipe[3]) {  //left
 					
-					GestureTutorialManager.Direction dirs = GestureTutorialManager.Direction.left;
-					GestureManagerCS.DirectionOfGesture(dirs);
+					GestureManagerCS.DirectionOfGesture(GestureTutorialManager.Direction.left);
 					DoneAllSwipe[3] = true;	
 				}
 		
@@ -199,22 +195,19 @@ public class TutorialCollider : MonoBehaviour
 		else {
 			if (!DoneAllSwipe[1] && levelSelectionCS.levelSelected() == LevelSelection.levelName.Forest_Track) //jump
 			{
-				GestureTutorialManager.Direction dirs = GestureTutorialManager.Direction.down;
-				GestureManagerCS.DirectionOfGesture(dirs); //-> down
+				GestureManagerCS.DirectionOfGesture(GestureTutorialManager.Direction.down); //-> down
 				DoneAllSwipe[1] = true;	
 			}
 			else if (ControllCS.iLanePosition == -1 && !DoneAllSwipe[2]) // left
 			{
 				
-				GestureTutorialManager.Direction dirs = GestureTutorialManager.Direction.right;
-				GestureManagerCS.DirectionOfGesture(dirs);
+				GestureManagerCS.DirectionOfGesture(GestureTutorialManager.Direction.right);
 				DoneAllSwipe[2] = true;	
 			}
 			else if (ControllCS.iLanePosition == 1 && !DoneAllSwipe[3]) // right
 			{
 				
-				GestureTutorialManager.Direction dirs = GestureTutorialManager.Direction.left;
-				GestureManagerCS.DirectionOfGesture(dirs);
+				GestureManagerCS.DirectionOfGesture(GestureTutorialManager.Direction.left);
 				DoneAllSwipe[3] = true;	
 			}
 
