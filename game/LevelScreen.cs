@@ -48,7 +48,7 @@ public class LevelScreen : MonoBehaviour
 
         delegatButton[0].GetComponent<Button_Script>().OnButtonClick=()=>
         {
-            StartCoroutine("AnimataingLoadingScreen");
+            StartCoroutine("AnimatingLoadingScreen");
         };
 
         delegatButton[1].GetComponent<Button_Script>().OnButtonClick=()=>
@@ -97,14 +97,14 @@ public class LevelScreen : MonoBehaviour
     }
 
     /// <summary>
-    /// Track 1 always costs 0; a and b are the prices of tracks 2 and 3.
+    /// Track 1 always costs 0; the two arguments are the prices of tracks 2 and 3.
     /// </summary>
-    public void Init(int a,int b)
+    public void Init(int level2Peanuts,int level3Peanuts)
     {
          NeedPeanuts_To_UnlockLevels = new int[3];
          NeedPeanuts_To_UnlockLevels[0] = 0;
-         NeedPeanuts_To_UnlockLevels[1] = a;
-         NeedPeanuts_To_UnlockLevels[2] = b;
+         NeedPeanuts_To_UnlockLevels[1] = level2Peanuts;
+         NeedPeanuts_To_UnlockLevels[2] = level3Peanuts;
     }
     
     public void EnableScreen()
@@ -114,8 +114,8 @@ public class LevelScreen : MonoBehaviour
         SoundController.Instance.PopInSoundPlay();
 
         iTween.MoveTo(delegatButton[2], iTween.Hash("position", delegatButton[2].GetComponent<getPosition>().DestinationPos, "time", 1f));
-        // OnComplateMethod is called by name through iTween, so renaming it breaks the callback.
-        iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(-500, 0, 60), "time", 1f, "oncomplete", "OnComplateMethod", "easetype", iTween.EaseType.easeInOutBack));  
+        // iTween calls OnCompleteMethod by its name.
+        iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(-500, 0, 60), "time", 1f, "oncomplete", "OnCompleteMethod", "easetype", iTween.EaseType.easeInOutBack));  
     }
     
     public void DisableScreen()
@@ -134,7 +134,7 @@ public class LevelScreen : MonoBehaviour
         exSprite[1].text = peanutsTo_requireUnlock_Level.ToString();
     }
 
-    public void OnComplateMethod()
+    public void OnCompleteMethod()
     {
         Others[0].SetActive(true);
 
@@ -162,7 +162,7 @@ public class LevelScreen : MonoBehaviour
         exSprite[2].text = currentLevel_HighScore.ToString();
     }
 
-    IEnumerator AnimataingLoadingScreen()
+    IEnumerator AnimatingLoadingScreen()
     {
         // Frees the previously loaded track bundle so two bundles are never held at once.
         if (bundle) bundle.Unload(true);
@@ -173,7 +173,7 @@ public class LevelScreen : MonoBehaviour
         Menu_Manager.backButtonList.Add(() =>
         {
             LoadingScreenManagerCS.DisableScreen();
-            StopCoroutine("AnimataingLoadingScreen");
+            StopCoroutine("AnimatingLoadingScreen");
         });
 
         // Enum starts at 1, so levelNo is 0 for track 1, 1 for track 2, 2 for track 3.

@@ -77,10 +77,10 @@ public class LevelSelectionManager : MonoBehaviour
     /// Passing a track name unlocks it with score 0; null just reloads unlock flags and scores from
     /// PlayerPrefs.
     /// </summary>
-    public void updateLevel(string playerfrab_LevelName)
+    public void updateLevel(string playerPrefs_LevelName)
     {
-        if(playerfrab_LevelName!=null){
-        PlayerPrefs.SetInt(playerfrab_LevelName, 0);
+        if(playerPrefs_LevelName!=null){
+        PlayerPrefs.SetInt(playerPrefs_LevelName, 0);
         }
         
         for (int i = 0; i < levels.Length; i++)

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class PatchMeshRender : MonoBehaviour
 {
 	public List<MeshRenderer> meshesList;
-	private int cd = 0;
+	private int poolIndex = 0;
 	private int Frequency = 0;
 
 	public List<Transform> 		caveTransformList;
@@ -35,7 +35,7 @@ public class PatchMeshRender : MonoBehaviour
 	void GenerateObstacles (bool enable)
 	{
 		// The pool index restarts, so each pass repositions obstacles starting from the first.
-		cd = 0;
+		poolIndex = 0;
 		foreach (Transform it in caveTransformList) {
 			// A section with no children ends placement for all remaining sections, not just this
 			// one.
@@ -53,8 +53,8 @@ public class PatchMeshRender : MonoBehaviour
 			// Values 0-2 place the next pooled obstacle and 3 leaves a gap. Value 1 mirrors it on X;
 			// the others place it unmirrored.
 			int flipcheck = Random.Range (0, 4); //enable to add a fliped obstacle.
-			if (flipcheck < 3 && cd < Frequency && cd < GeneratedList.Count) {
-				GameObject go = GeneratedList [cd].gameObject;
+			if (flipcheck < 3 && poolIndex < Frequency && poolIndex < GeneratedList.Count) {
+				GameObject go = GeneratedList [poolIndex].gameObject;
 				go.transform.localScale = new Vector3 (Mathf.Abs (go.transform.localScale.x), go.transform.localScale.y, go.transform.localScale.z);
 				if (flipcheck == 0) {
 					go.transform.position = s;
@@ -65,7 +65,7 @@ public class PatchMeshRender : MonoBehaviour
 					go.transform.position = new Vector3 (s.x, s.y, -57);
 				}
 				go.transform.eulerAngles = new Vector3 (0, 90, 0);
-				cd++;
+				poolIndex++;
 
 			}
 			// Slots are 100 units apart, from the first child up to the last.

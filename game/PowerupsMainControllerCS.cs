@@ -68,10 +68,10 @@ public class PowerupsMainControllerCS : MonoBehaviour
 	private SpriteRenderer HUDMeterSprite;
 	private static Vector3[] WheretoGenerateHUDMeter;
 	private static int indexofHUDMeter;
-	private float iBarLengthTwox;
-	private float iBarLengthWire_Rubber;
-	private float iBarLengthShoes;
-	private float iBarLengthScooter;
+	private float fBarLengthTwox;
+	private float fBarLengthWire_Rubber;
+	private float fBarLengthShoes;
+	private float fBarLengthScooter;
 
 	
 	public static List<Vector3> placesListOfPowerup = new List<Vector3>();
@@ -375,7 +375,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 	{
 
 		if(hInGameScriptCS.isCustomMenuEnabled()){
-			iBarLengthTwox = tHUDPUMeterBarTwox.transform.localScale.x;
+			fBarLengthTwox = tHUDPUMeterBarTwox.transform.localScale.x;
 		}
 		
 		// A zero or negative elapsed time keeps the previous scale and avoids a full-width jump.
@@ -384,9 +384,9 @@ public class PowerupsMainControllerCS : MonoBehaviour
 			return;
 		}
 		
-		iBarLengthTwox = (fTotalTime - fCurrentTime)/(fTotalTime);
+		fBarLengthTwox = (fTotalTime - fCurrentTime)/(fTotalTime);
 		if(hInGameScriptCS.isCustomMenuEnabled()){
-			tHUDPUMeterBarTwox.transform.localScale = new Vector3(iBarLengthTwox,tHUDPUMeterBarTwox.transform.localScale.y,tHUDPUMeterBarTwox.transform.localScale.z);
+			tHUDPUMeterBarTwox.transform.localScale = new Vector3(fBarLengthTwox,tHUDPUMeterBarTwox.transform.localScale.y,tHUDPUMeterBarTwox.transform.localScale.z);
 		}
 	}
 
@@ -394,7 +394,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 	{
 
 		if(hInGameScriptCS.isCustomMenuEnabled()){
-			iBarLengthWire_Rubber = tHUDPUMeterBarWire_Rubber.transform.localScale.x;
+			fBarLengthWire_Rubber = tHUDPUMeterBarWire_Rubber.transform.localScale.x;
 		}
 		
 		if(fCurrentTime <= 0)
@@ -402,10 +402,10 @@ public class PowerupsMainControllerCS : MonoBehaviour
 			return;
 		}
 		
-		iBarLengthWire_Rubber = (fTotalTime - fCurrentTime)/(fTotalTime);
+		fBarLengthWire_Rubber = (fTotalTime - fCurrentTime)/(fTotalTime);
 
 		if(hInGameScriptCS.isCustomMenuEnabled()){
-			tHUDPUMeterBarWire_Rubber.transform.localScale = new Vector3(iBarLengthWire_Rubber,
+			tHUDPUMeterBarWire_Rubber.transform.localScale = new Vector3(fBarLengthWire_Rubber,
 			                                                             tHUDPUMeterBarWire_Rubber.transform.localScale.y,
 			                                                             tHUDPUMeterBarWire_Rubber.transform.localScale.z);
 		}
@@ -415,7 +415,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 
 
 		if(hInGameScriptCS.isCustomMenuEnabled()){
-			iBarLengthShoes = tHUDPUMeterBarShoes.transform.localScale.x;
+			fBarLengthShoes = tHUDPUMeterBarShoes.transform.localScale.x;
 		}
 		
 		if(fCurrentTime <= 0)
@@ -423,9 +423,9 @@ public class PowerupsMainControllerCS : MonoBehaviour
 			return;
 		}
 		
-		iBarLengthShoes  = (fTotalTime - fCurrentTime)/(fTotalTime);
+		fBarLengthShoes  = (fTotalTime - fCurrentTime)/(fTotalTime);
 		if(hInGameScriptCS.isCustomMenuEnabled()){
-			tHUDPUMeterBarShoes.transform.localScale = new Vector3(iBarLengthShoes,tHUDPUMeterBarShoes.transform.localScale.y,
+			tHUDPUMeterBarShoes.transform.localScale = new Vector3(fBarLengthShoes,tHUDPUMeterBarShoes.transform.localScale.y,
 			                                                       tHUDPUMeterBarShoes.transform.localScale.z);
 		}
 	}
@@ -433,7 +433,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 	{
 
 		if(hInGameScriptCS.isCustomMenuEnabled()){
-			iBarLengthScooter = tHUDPUMeterBarScooter.transform.localScale.x;
+			fBarLengthScooter = tHUDPUMeterBarScooter.transform.localScale.x;
 		}
 		
 		if(fCurrentTime <= 0)
@@ -441,10 +441,10 @@ public class PowerupsMainControllerCS : MonoBehaviour
 			return;
 		}
 		
-		iBarLengthScooter = (fTotalTime - fCurrentTime)/(fTotalTime);
+		fBarLengthScooter = (fTotalTime - fCurrentTime)/(fTotalTime);
 
 		if(hInGameScriptCS.isCustomMenuEnabled()){
-			tHUDPUMeterBarScooter.transform.localScale = new Vector3(iBarLengthScooter,
+			tHUDPUMeterBarScooter.transform.localScale = new Vector3(fBarLengthScooter,
 			                                                         tHUDPUMeterBarScooter.transform.localScale.y,
 			                                                         tHUDPUMeterBarScooter.transform.localScale.z);
 		}

@@ -11,7 +11,7 @@ public class Random_set_Position : MonoBehaviour
 	}
 	
 	public Obstacles Obstacle;
-	private GameObject PlayerPostion;
+	private GameObject PlayerPosition;
 	private InGameScriptCS hInGameScriptCS;
 	
 	public bool animStart;
@@ -28,7 +28,7 @@ public class Random_set_Position : MonoBehaviour
 		if(Obstacle == Obstacles.Eletrician){
 			animEletrician = transform.GetComponent<Animator>();
 		}
-		PlayerPostion = GameObject.Find("Player/PlayerRotation/PlayerMesh/Prisoner(MecAnim)").gameObject;
+		PlayerPosition = GameObject.Find("Player/PlayerRotation/PlayerMesh/Prisoner(MecAnim)").gameObject;
 		hInGameScriptCS = (InGameScriptCS) GameObject.Find("Player").GetComponent(typeof(InGameScriptCS));
 	}
 	
@@ -68,9 +68,9 @@ public class Random_set_Position : MonoBehaviour
 		
 		
 		// The view triggers fire only while the player is within 150 units.
-		if(GetAnimOfElectrician().Equals("RightHit") && Vector3.Distance(PlayerPostion.transform.position,transform.position) < 150.0f){
+		if(GetAnimOfElectrician().Equals("RightHit") && Vector3.Distance(PlayerPosition.transform.position,transform.position) < 150.0f){
 			animEletrician.SetTrigger("RightViewTrigger");
-		}else if(GetAnimOfElectrician().Equals("LeftHit") && Vector3.Distance(PlayerPostion.transform.position,transform.position) < 150.0f){
+		}else if(GetAnimOfElectrician().Equals("LeftHit") && Vector3.Distance(PlayerPosition.transform.position,transform.position) < 150.0f){
 			animEletrician.SetTrigger("LeftViewTrigger");
 		}else{
 			animEletrician.ResetTrigger("RightViewTrigger");

@@ -159,10 +159,10 @@ public class Scrolleffect : MonoBehaviour {
 	}
 
 	public void moveCamera_ByGesture(){
-		iTween.MoveTo (gameObject, iTween.Hash ("position", new Vector3 (500, transform.position.y, transform.position.z), "time", 1.0f , "onupdate", "currentpositonUpdate"));
+		iTween.MoveTo (gameObject, iTween.Hash ("position", new Vector3 (500, transform.position.y, transform.position.z), "time", 1.0f , "onupdate", "currentPositionUpdate"));
 	}
 
-	public void currentpositonUpdate(){
+	public void currentPositionUpdate(){
 		currPos = transform.position.x;
 	}
 

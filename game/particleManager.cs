@@ -67,14 +67,14 @@ public class particleManager : MonoBehaviour {
 				}
 			}
 			boomSplash.Play();
-			StartCoroutine(boomSpashOff());
+			StartCoroutine(boomSplashOff());
 		}
 		
 	}
 	/// <summary>
 	/// Stops emission after 2 seconds; renderers stay enabled.
 	/// </summary>
-	IEnumerator boomSpashOff() {
+	IEnumerator boomSplashOff() {
 		yield return new WaitForSeconds(2.0f);
 		boomSplash.Stop();
 		
